@@ -271,7 +271,7 @@ namespace Core
         }
 
         #region Metodos de Consulta
-        public static List<Ponto> ConsultarEstacoes(ELinhaTipo? tipoLinha, int? idLinha)
+        public static List<Ponto> ConsultarEstacoes(ELinhaTipo? tipoLinha = null, int? idLinha = null)
         {
             SQLite.SQLiteCommand cmd = new SQLite.SQLiteCommand(Core.Database.Connection);
 

@@ -21,10 +21,6 @@ namespace Metro
 	using Android.Widget;
 	using Core;
 	using Core.Status;
-	using METRO.API;
-	using METRO.API.Cache;
-	using METRO.API.Response.Alertas;
-	using METROAPI.API.Response;
 	
 
 
@@ -210,8 +206,8 @@ namespace Metro
                         // from this pool thread.
                         RunOnUiThread(() => AlertDialogCustom.ExibirAlertDialog(this, GetText(Resource.String.txtTelaInicialTitulo),
                             GetText(Resource.String.txtTelaInicialMensagemNovaVersao),
-                            GetText(Resource.String.txtSim),
-                            GetText(Resource.String.txtNao), false, false, null,
+                            GetText(Resource.String.txtNao),
+                            GetText(Resource.String.txtSim), false, false, null,
                             new Intent(this, typeof(Atualizacao))));
                         exibirAvisoNovaVersao = -1;
                         jaExibiuAlert = true;
@@ -242,8 +238,8 @@ namespace Metro
                 exibirAvisoNovaVersao = -1;
                 AlertDialogCustom.ExibirAlertDialog(this, GetText(Resource.String.txtTelaInicialTitulo),
                         GetText(Resource.String.txtTelaInicialMensagemNovaVersao),
-                        GetText(Resource.String.txtSim),
-                        GetText(Resource.String.txtNao), false, false, null,
+                        GetText(Resource.String.txtNao),
+                        GetText(Resource.String.txtSim), false, false, null,
                         new Intent(this, typeof(Atualizacao)));
             }
         }

@@ -160,7 +160,7 @@ namespace Metro
 					if (!exibindoAlerta) {
 						// This runs on a pool thread, so the dialog has to be posted to the UI
 						// thread.
-						RunOnUiThread(() => AlertDialogCustom.ExibirAlertDialog (this, GetText (Resource.String.api_nova_versao_titulo), GetText(Resource.String.api_nova_versao_conteudo), GetText(Resource.String.btnSim), GetText(Resource.String.btnNao), false, false, null, new Intent(this, typeof(Atualizacao))));
+						RunOnUiThread(() => AlertDialogCustom.ExibirAlertDialog (this, GetText (Resource.String.api_nova_versao_titulo), GetText(Resource.String.api_nova_versao_conteudo), GetText(Resource.String.btnNao), GetText(Resource.String.btnSim), false, false, null, new Intent(this, typeof(Atualizacao))));
 						exibirAvisoNovaVersao = -1;
 						jaExibiuAlert = true;
 					} else {
@@ -181,7 +181,7 @@ namespace Metro
 				jaExibiuAlert = true;
 				exibindoAlerta = true;
 				exibirAvisoNovaVersao = -1;
-				AlertDialogCustom.ExibirAlertDialog (this, GetText (Resource.String.api_nova_versao_titulo), GetText(Resource.String.api_nova_versao_conteudo), GetText(Resource.String.btnSim), GetText(Resource.String.btnNao), false, false, null, new Intent(this, typeof(Atualizacao)));
+				AlertDialogCustom.ExibirAlertDialog (this, GetText (Resource.String.api_nova_versao_titulo), GetText(Resource.String.api_nova_versao_conteudo), GetText(Resource.String.btnNao), GetText(Resource.String.btnSim), false, false, null, new Intent(this, typeof(Atualizacao)));
 			}
 		}
 

@@ -9,7 +9,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
-using METRO.API;
 using System;
 namespace Metro
 {

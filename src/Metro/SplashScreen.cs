@@ -11,7 +11,6 @@ using Android.Provider;
 using Android.Runtime;
 using Android.Views;
 using Core;
-using METRO.API.Cache;
 
 /// <summary>
 /// Launcher entry with NoHistory, so Back never returns to the splash screen.

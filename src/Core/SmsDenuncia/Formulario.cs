@@ -99,7 +99,7 @@ namespace Core.SmsDenuncia
             //Carregar combo sentido da linha 
             descricaoLinha = descricaoLinha.Split('-')[0].Trim();
             var campoCombo = (CampoOpcoes)this.Campos.Find(o => o.Id == "cmbSentido");
-            var opcoes = Core.SmsDenuncia.Linha.ConsultarSentidos(descricaoLinha);
+            var opcoes = Core.Linha.ConsultarSentidos(descricaoLinha);
             // The field's own option list is cleared and refilled. The returned list is that same
             // instance, so later loads change what earlier callers hold.
             campoCombo.Opcoes.Clear();
@@ -115,7 +115,7 @@ namespace Core.SmsDenuncia
             //Carregar combo estacao da linha 
             descricaoLinha = descricaoLinha.Split('-')[0].Trim();
             var campoCombo2 = (CampoOpcoes)this.Campos.Find(o => o.Id == "cmbEstacao");
-            var opcoes2 = Core.SmsDenuncia.Linha.ConsultarEstacoes(descricaoLinha);
+            var opcoes2 = Core.Linha.ConsultarEstacoes(descricaoLinha);
             campoCombo2.Opcoes.Clear();
             foreach (string opcao2 in opcoes2)
             {
