@@ -197,7 +197,7 @@ namespace Metro {
 					LoadExternalURL("https://www.flickr.com/photos/transitoperator/");
 					return true;
 				} else if(url.IndexOf("tel:") > -1) {
-					Android.Net.Uri uri = Android.Net.Uri.Parse(string.Format("tel:{0}", url));
+					Android.Net.Uri uri = Android.Net.Uri.Parse(url);
 					Intent intent = new Intent(Intent.ActionDial, uri).AddFlags(ActivityFlags.NewTask);
 					context.StartActivity(intent);
 					return true;
@@ -241,7 +241,7 @@ namespace Metro {
 					LoadExternalURL("https://www.flickr.com/photos/transitoperator/");
 					return true;
 				} else if(url.IndexOf("tel:") > -1) {
-					Android.Net.Uri uri = Android.Net.Uri.Parse(string.Format("tel:{0}", url));
+					Android.Net.Uri uri = Android.Net.Uri.Parse(url);
 					Intent intent = new Intent(Intent.ActionDial, uri).AddFlags(ActivityFlags.NewTask);
 					context.StartActivity(intent);
 					return true;
