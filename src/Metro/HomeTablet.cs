@@ -354,8 +354,8 @@ namespace Metro
 							tLDiretoDoMetro.AddView (row, new TableLayout.LayoutParams (TableLayout.LayoutParams.MatchParent, TableLayout.LayoutParams.WrapContent));
 							
 							row.Click += delegate (object sender, EventArgs e) {
-								//pegando pela posição pois os ids na tabela mudaram
-								int i = (row.Id < 5) ? row.Id - 1 : row.Id - 2;
+								//pegando a posição da linha pelo seu código, o id da linha na tabela
+								int i = lstMetro.FindIndex(o => o.Codigo == row.Id);
 								// A tap only opens a dialog when the line has a description. Lines
 								// running normally can tap without any effect.
 								if (!string.IsNullOrEmpty (lstMetro[i].SituacaoDescricao)) {
