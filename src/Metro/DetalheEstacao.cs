@@ -178,11 +178,11 @@ namespace Metro
 			//Ao receber o foco, exibe o menu tabbar
 			if (hasFocus)
 			{
-				// Runs on every focus gain, so the tablet handlers are added again each time; one
-				// tap can then start several activities.
 				ExibirTabBar();
 			}
 		}
+
+		private bool abasLigadas;
 
 		protected void ExibirTabBar() {
 			//Se eh tablet, exibe o menu tabbar
@@ -199,6 +199,9 @@ namespace Metro
 				ibLinhas.Pressed = true;
 				ibLinhas.Focusable = true;
 				
+				if (abasLigadas) return;
+				abasLigadas = true;
+
 				ibParaOndeVoceVai.Click += (object b, EventArgs e) => {
 					StartActivity (typeof(ParaOndeVoceVai));
 				};

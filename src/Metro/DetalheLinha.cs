@@ -98,7 +98,7 @@ namespace Metro
 		}
 
 		/// <summary>
-		/// The tab bar is wired on each focus gain, not only once in OnCreate.
+		/// The tab bar is shown on each focus gain; its buttons are wired on the first one.
 		/// </summary>
 		public override void OnWindowFocusChanged (bool hasFocus)
 		{
@@ -108,6 +108,8 @@ namespace Metro
 				ExibirTabBar ();
 			}
 		}
+
+		private bool abasLigadas;
 
 		protected void ExibirTabBar () {
 			if (!Utils.IsPhone()) {
@@ -121,6 +123,9 @@ namespace Metro
 				// Marks the lines tab as the current section.
 				btn_linhas.Pressed = true;
 				btn_linhas.Focusable = true;
+
+				if (abasLigadas) return;
+				abasLigadas = true;
 
 				btn_paraonde.Click += delegate {
 					StartActivity(typeof(ParaOndeVoceVai));

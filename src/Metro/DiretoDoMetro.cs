@@ -535,6 +535,8 @@ namespace Metro
 			}
 		}
 
+        private bool abasLigadas;
+
         protected void ExibirTabBar()
         {
             if (!Utils.IsPhone())
@@ -550,6 +552,9 @@ namespace Metro
                 // Marks this screen's tab as the current one.
                 buttonDireto.Pressed = true;
                 buttonDireto.Focusable = true;
+
+                if (abasLigadas) return;
+                abasLigadas = true;
 
                 buttonAqui.Click += delegate
                 {

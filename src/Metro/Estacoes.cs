@@ -133,9 +133,10 @@ namespace Metro
                 StartActivity(typeof(HomeTablet));
         }
 
+        private bool abasLigadas;
+
         /// <summary>
-        /// Tablets only; wired again on every focus gain, so handlers pile up the same way as on
-        /// the trip screen.
+        /// Tablets only; the buttons are wired on the first focus gain only.
         /// </summary>
         protected void ExibirTabBar()
         {
@@ -150,6 +151,9 @@ namespace Metro
 
                 btnLinhasListaEstacao.Pressed = true;
                 btnLinhasListaEstacao.Focusable = true;
+
+                if (abasLigadas) return;
+                abasLigadas = true;
 
                 btnParaOndeVaiListaEstacao.Click += (b, e) =>
                 {

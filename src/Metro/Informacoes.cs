@@ -95,9 +95,6 @@ namespace Metro {
 			base.OnWindowFocusChanged(hasFocus);
 
 			if(hasFocus == true) {
-				// This runs on every focus gain, so each time another set of Click handlers is
-				// added to the same buttons. Several taps' worth of handlers may then fire
-				// together.
 				ExibirTabBar();
 			}
 		}
@@ -116,6 +113,8 @@ namespace Metro {
 			}
 		}
 
+		private bool abasLigadas;
+
 		//exibir a tab bar nos tablets
 		protected void ExibirTabBar() {
 			///primeiro verificar se é tablet, e mostrar os botões, isso porque não tem como alterar o layout para versões tablets pelo layout relativo
@@ -132,6 +131,9 @@ namespace Metro {
 				// every screen.
 				p_informacoes.Pressed = true;
 				p_informacoes.Focusable = true;
+
+				if(abasLigadas) return;
+				abasLigadas = true;
 
 				p_ficaDica.Click += delegate(object b, EventArgs e) {
 					StartActivity(typeof(ParaOndeVoceVai));

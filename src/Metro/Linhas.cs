@@ -96,6 +96,8 @@ namespace Metro {
 			}
 		}
 
+		private bool abasLigadas;
+
 		//exibir a tab bar nos tablets
 		protected void ExibirTabBar() {
 			//primeiro verificar se é tablet, e mostrar os botões, isso porque não tem como alterar o layout para versões tablets pelo layout relativo
@@ -111,6 +113,9 @@ namespace Metro {
 				// Marks the lines tab as the current one on tablets.
 				p_linhas.Pressed = true;
 				p_linhas.Focusable = true;
+
+				if(abasLigadas) return;
+				abasLigadas = true;
 
 				p_ficaDica.Click += delegate(object b, EventArgs e) {
 					StartActivity(typeof(ParaOndeVoceVai));

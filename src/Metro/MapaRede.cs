@@ -53,6 +53,8 @@ namespace Metro
         }
 
 
+        private bool abasLigadas;
+
         /// <summary>
         /// Tablets only. The map's own tab starts MapaRede again, which with single instance brings
         /// back this same screen.
@@ -70,6 +72,9 @@ namespace Metro
 
                 btnMapaRedeMapaRede.Pressed = true;
                 btnMapaRedeMapaRede.Focusable = true;
+
+                if (abasLigadas) return;
+                abasLigadas = true;
 
                 btnParaOndeVaiMapaRede.Click += (b, e) =>
                 {

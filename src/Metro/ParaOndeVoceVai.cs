@@ -188,6 +188,8 @@ namespace Metro
             }
         }
 
+        private bool abasLigadas;
+
         /// <summary>
         /// On tablets the layout carries a tab bar; phones skip this and never look those buttons
         /// up.
@@ -206,8 +208,9 @@ namespace Metro
                 btnTabHome.Pressed = true;
                 btnTabHome.Focusable = true;
 
-                // Runs on every focus gain, so each gain adds another handler to the same buttons
-                // and one tap can start the target screen several times.
+                if (abasLigadas) return;
+                abasLigadas = true;
+
                 btnTabHome.Click += (b, e) =>
                 {
                     StartActivity(typeof(ParaOndeVoceVai));

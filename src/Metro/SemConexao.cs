@@ -89,6 +89,8 @@ namespace Metro {
 			this.StartActivity(irProMapaHome);
 		} // on back
 
+		private bool abasLigadas;
+
 		//exibir a tab bar nos tablets
 		protected void ExibirTabBar() {
 			///primeiro verificar se é tablet, e mostrar os botões, isso porque não tem como alterar o layout para versões tablets pelo layout relativo
@@ -122,8 +124,9 @@ namespace Metro {
 					p_informacoes.Focusable = false;
 				}
 
-				// These handlers are added again on every focus gain, the same as in the other
-				// screens.
+				if(abasLigadas) return;
+				abasLigadas = true;
+
 				p_ficaDica.Click += delegate(object b, EventArgs e) {
 					StartActivity(typeof(ParaOndeVoceVai));
 				};

@@ -204,6 +204,8 @@ namespace Metro
 			}		
 		}
 		
+		private bool abasLigadas;
+
 		protected void ExibirTabBar() {
 			//Se eh tablet, exibe o menu tabbar
 			if (!Utils.IsPhone())
@@ -219,6 +221,9 @@ namespace Metro
 				ibInformacoes.Pressed = true;
 				ibInformacoes.Focusable = true;
 				
+				if (abasLigadas) return;
+				abasLigadas = true;
+
 				ibParaOndeVoceVai.Click += (object b, EventArgs e) => {
 					StartActivity (typeof(ParaOndeVoceVai));
 				};

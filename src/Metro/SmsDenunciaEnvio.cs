@@ -195,6 +195,8 @@ namespace Metro
 			localWebView.LoadUrl ("javascript:onBackPressed();");
 		}
 
+        private bool abasLigadas;
+
         protected void ExibirTabBar()
         {
             // The tab bar exists only in the tablet layout; on phones these FindViewById calls
@@ -210,8 +212,9 @@ namespace Metro
 
                 btnPonto.Pressed = true;
                 btnPonto.Focusable = true;
-                // Handlers are added on every focus gain without removing earlier ones, so
-                // repeated focus changes stack duplicate Click handlers.
+                if (abasLigadas) return;
+                abasLigadas = true;
+
                 btnPontosVenda.Click += delegate
                 {
                     StartActivity(typeof(ParaOndeVoceVai));

@@ -42,8 +42,8 @@ namespace Metro
 			
 		}
         /// <summary>
-        /// The tab bar is wired here rather than in OnCreate, so every time the window regains
-        /// focus another set of Click handlers is added to the same buttons.
+        /// The tab bar is shown here rather than in OnCreate; its buttons are wired on the first
+        /// focus gain only.
         /// </summary>
         public override void OnWindowFocusChanged (bool hasFocus)
 	    {
@@ -54,6 +54,8 @@ namespace Metro
 	      }
 	    }
 
+
+		private bool abasLigadas;
 
 		protected void ExibirTabBar()
 		{
@@ -71,6 +73,9 @@ namespace Metro
 				// it.
 				btnInformacoes.Pressed = true;
 				btnInformacoes.Focusable = true;
+
+				if (abasLigadas) return;
+				abasLigadas = true;
 
 				btnHome.Click += delegate
 				{

@@ -244,6 +244,8 @@ namespace Metro
 			StartActivity (typeof(Informacoes));
 		}
 		
+		private bool abasLigadas;
+
 		protected void ExibirTabBar() {
 			//Se eh tablet, exibe o menu tabbar
 			if (!Utils.IsPhone())
@@ -258,6 +260,9 @@ namespace Metro
 				ibInformacoes.Pressed = true;
 				ibInformacoes.Focusable = true;
 				
+				if (abasLigadas) return;
+				abasLigadas = true;
+
 				ibParaOndeVoceVai.Click += (object b, EventArgs e) => {
 					StartActivity (typeof(ParaOndeVoceVai));
 				};

@@ -246,8 +246,7 @@ namespace Metro
         }
 
         /// <summary>
-        /// The tablet tab bar is wired on every focus gain, so each gain adds one more handler per
-        /// button and one tap can start the target screen several times.
+        /// The tablet tab bar is shown on every focus gain; its buttons are wired on the first one.
         /// </summary>
         public override void OnWindowFocusChanged(bool hasFocus)
         {
@@ -272,6 +271,8 @@ namespace Metro
             Utils.DetectarConfiguracao(this.ApplicationContext);
         }
 
+        private bool abasLigadas;
+
         /// <summary>
         /// Tablets only: the phone layout has no tab bar, and FindViewById would return null there.
         /// </summary>
@@ -289,6 +290,9 @@ namespace Metro
                 // Marks this screen's own tab as the current one.
                 btnParaOndeVaiTrajeto.Pressed = true;
                 btnParaOndeVaiTrajeto.Focusable = true;
+
+                if (abasLigadas) return;
+                abasLigadas = true;
 
                 btnParaOndeVaiTrajeto.Click += (b, e) =>
                 {

@@ -385,5 +385,34 @@ namespace Metro.Tests
                 Assert.StartsWith(Loja, Intent(d));
             }
         }
+
+        [Theory]
+        [InlineData("tap btn_linhas", "tabPonto", false)]
+        [InlineData("tap btn_linhas|tap font", "btnParaOndeVaiListaEstacao", false)]
+        [InlineData("tap btn_linhas|tap font|item 0", "bt_nav_para_onde_voce_vai", false)]
+        [InlineData("tap btn_paraonde|tap btnTabMapa", "btnParaOndeVaiMapaRede", false)]
+        [InlineData("tap btn_paraonde|tap spnEmbarque|item 0|tap spnDesembarque|item 1|tap btnAvancar", "btnParaOndeVaiTrajeto", false)]
+        [InlineData("tap btn_informacoes", "tabPonto", false)]
+        [InlineData("tap btn_informacoes|tap tabDireto", "btnAqui", false)]
+        [InlineData("tap btn_informacoes|tap tabDireto", "tabPonto", true)]
+        [InlineData("tap btn_informacoes|link abrir://sobre", "btnHome", false)]
+        [InlineData("tap btn_informacoes|link abrir://tarifas", "bt_nav_para_onde_voce_vai", false)]
+        [InlineData("tap btn_informacoes|link abrir://sms-denuncia", "bt_nav_para_onde_voce_vai", false)]
+        [InlineData("tap btn_informacoes|link abrir://sms-denuncia|link abrir://sms-denuncia-botao", "btn_Mais", false)]
+        public void J17_BarraDeAbasDoTablet_UmToqueAbreUmaTela_TambemAoVoltarATela(string caminho, string aba, bool offline)
+        {
+            using (var d = Apoio.Aparelho(servidor, tablet: true, offline: offline))
+            {
+                d.Execute("dialog positive");
+                foreach (string comando in caminho.Split('|'))
+                    d.Execute(comando);
+                string tela = d.Screen.Substring(0, d.Screen.IndexOf('\n'));
+                // The screen gains focus again on the way back, and its tab still opens one screen.
+                d.Execute("tap " + aba);
+                d.Execute("back");
+                Assert.StartsWith("== ParaOndeVoceVai ", d.Execute("tap " + aba));
+                Assert.StartsWith(tela, d.Execute("back"));
+            }
+        }
     }
 }
