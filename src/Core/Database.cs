@@ -45,8 +45,8 @@ namespace Core
 
         public Database(String caminhoDB, String caminhoOrigemDB, Boolean sobreescrever)
         {
-            // Only replaces a file that already exists and opens no connection here, so Connection
-            // keeps its previous value.
+            // Only replaces a file that already exists, and only then opens a new connection to it;
+            // otherwise Connection keeps its previous value.
             this.SobreescreverDB(caminhoDB, caminhoOrigemDB);
         }
 
@@ -117,6 +117,7 @@ namespace Core
             if(File.Exists(caminhoArquivoDestino)){
                 File.Delete(caminhoArquivoDestino);
                 CopiarDB(caminhoArquivoDestino, arquivoOrigem);
+                Connection = new SQLiteConnection(caminhoArquivoDestino, true);
             }
         }
 

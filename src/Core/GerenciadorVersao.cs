@@ -43,8 +43,7 @@ namespace Core
         {
             get
             {
-                // Cached after the first read and never reset, so rows inserted later are not seen
-                // through this instance.
+                // Cached after the first read; VerificarAtualizacao resets it after its inserts.
                 if (listagemVersoes == null)
                 {
                     SQLiteCommand cmd = new SQLiteCommand(Database.Connection);
@@ -71,10 +70,10 @@ namespace Core
             idioma = Idioma.idiomaId;
 
             // Built by hand, so the values must not contain quotes. The version is formatted with
-            // the current culture, which can produce a comma.
+            // the invariant culture, so it always has a point.
             string postDados = "{" +
                                     "\"appId\":\"" + AppId.ToString() + "\"," +
-                                    "\"versaoConhecida\":\"" + VersaoAplicativo.ToString("G") + "\"," +
+                                    "\"versaoConhecida\":\"" + VersaoAplicativo.ToString("G", CultureInfo.InvariantCulture) + "\"," +
                                     "\"idiomaId\":\"" + idioma.ToString() + "\"" +
                                     "}";
             try
@@ -115,10 +114,11 @@ namespace Core
                                 continue;
                             }
                         }
-                        // Last() takes the final row in query order with no ORDER BY, and it
-                        // throws if no row matches the current language. A cached list set before
-                        // the inserts is reused here.
+                        // Last() takes the final row in query order with no ORDER BY. The list is
+                        // read again, so it holds the rows just inserted in the current language.
+                        listagemVersoes = null;
                         GravarUltimaVersaoConhecida(ListagemVersoes.Last().numeroVersao);
+                        Resp.Dispose();
                         return true;
                     }
                 }

@@ -49,7 +49,7 @@ namespace Core
 				lista2.Add(Linha.RecuperarLinha(l.codigo, idioma));
 			}
 			for (int i = 0; i < lista1.Count; i++)
-				g.AdicionarLinha( lista1[i].codigo.ToString(), lista2[i].nome, (ELinhaTipo) lista1[i].tipo, lista1[i].custoEmbarque, lista2[i].observacoesEmbarque, lista2[i].observacoesBaldeacao, lista1[i].numero);
+				g.AdicionarLinha( lista1[i].codigo.ToString(), lista2[i]?.nome, (ELinhaTipo) lista1[i].tipo, lista1[i].custoEmbarque, lista2[i]?.observacoesEmbarque, lista2[i]?.observacoesBaldeacao, lista1[i].numero);
 			cmd = null;
 		}
 		protected static void CarregarPontos(Grafo g, SQLiteConnection conn)
@@ -69,7 +69,7 @@ namespace Core
 				linha = null;
 				// A null linhaId leaves the point without a line.
 				if (lista1[i].linhaCodigo.HasValue) linha = lista1[i].linhaCodigo.Value.ToString();
-				g.AdicionarPonto( lista1[i].codigo.ToString(), lista1[i].nome, lista1[i].ehEstacao == "S", linha, lista1[i].horario, lista2[i].observacoesEmbarque, lista2[i].observacoesBaldeacao, lista1[i].latitude, lista1[i].longitude);
+				g.AdicionarPonto( lista1[i].codigo.ToString(), lista1[i].nome, lista1[i].ehEstacao == "S", linha, lista2[i]?.horario, lista2[i]?.observacoesEmbarque, lista2[i]?.observacoesBaldeacao, lista1[i].latitude, lista1[i].longitude);
 			}
 			cmd = null;
 		}

@@ -253,8 +253,8 @@ namespace Core
 
             foreach (trj_linha item in linhasId)
             {
-                // A line with no row in the current language gives null here, and the join below
-                // then throws on it.
+                // A line with no row in the current language gives null here; the join below
+                // leaves it out.
                 linhaIdioma.Add(RecuperarLinha(item.codigo, idioma));
             }
 
@@ -262,7 +262,7 @@ namespace Core
 
             // The join pairs each line with its language row by the id text in codigo.
             var listaLinha = (from linhaId in linhasId
-                             join linhaIdiomaId in linhaIdioma
+                             join linhaIdiomaId in linhaIdioma.Where(l => l != null)
                              on linhaId.codigo equals linhaIdiomaId.codigo
                              select new
                              {

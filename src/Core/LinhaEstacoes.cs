@@ -83,16 +83,16 @@ namespace Core {
 			pontoExtra = RecuperarPonto(pontoId, idioma);
 
 			int estacaoId = RecuperarEstacaoPrincipal(Database.Connection, pontoId);
-			// RecuperarPonto returns null when no row exists for this language, which makes this
-			// line throw.
-			string[] horariosPonto = SepararHorario(pontoExtra.horario, idioma);
+			// RecuperarPonto returns null when no row exists for this language; the page then has
+			// no hours and no address.
+			string[] horariosPonto = SepararHorario(pontoExtra?.horario, idioma);
 
 			ponto.nome = CorrigirNome(ponto.nome);
 			ponto.banner = ponto.banner;
 			ponto.integracao = BuscarIntegracoes(Database.Connection, estacaoId);
 			ponto.horario05 = horariosPonto[0];
 			ponto.horario6 = horariosPonto[1];
-			ponto.endereco = pontoExtra.endereco;
+			ponto.endereco = pontoExtra?.endereco;
 			ponto.recurso = BuscarRecursos(Database.Connection, estacaoId, idioma);
 			// Accessibility is "S" only when the rendered facility HTML contains the text
 			// "elevador", so it depends on the translated name or pictogram.

@@ -36,7 +36,7 @@ namespace Core
             requisicao.AllowAutoRedirect = true;
 
             //Escrever o corpo da postagem
-            byte[] byteArraydados = Encoding.ASCII.GetBytes(postDados);
+            byte[] byteArraydados = Encoding.UTF8.GetBytes(postDados);
             requisicao.ContentLength = byteArraydados.Length;
 
             // Opening the request stream sends the body now, so headers cannot change after this

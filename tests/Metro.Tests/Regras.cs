@@ -92,8 +92,8 @@ namespace Metro.Tests
             "Pedinte; Trem - Linha 1 - Azul, sentido Jabaquara, próx. Estação Sé; Detalhes - ;")]
         [InlineData("Pt", "cmbOcorrencia=Vandalismo|cmbLocal=Estação|cmbLinha=Linha 3 - Vermelha|cmbEstacao=Sé|txtDetalhes=pichação",
             "Vandalismo; Estação - Linha 3 - Vermelha, Sé; Detalhes - pichação;")]
-        [InlineData("En", "cmbOcorrencia=Begging|cmbLocal=Train|txtNumeroCarro=12-a;b|txtDetalhes=man-asking; money",
-            "Pedinte; Trem - Carro 12 A,B; Detalhes - man asking, money;")]
+        [InlineData("En", "cmbOcorrencia=Begging|cmbLocal=Train|txtNumeroCarro=12-a;b|cmbLinha=Line 15 - Silver|txtDetalhes=man-asking; money",
+            "Pedinte; Trem - Carro 12 A,B; Linha 15 - Prata, Detalhes - man asking, money;")]
         public void Formulario_GenerateSmsString_ErrosEMensagens(string idioma, string pares, string esperado)
         {
             Apoio.Banco(idioma == "Pt" ? "pt" : "en");
@@ -102,8 +102,8 @@ namespace Metro.Tests
         }
 
         [Theory]
-        [InlineData("cmbOcorrencia=Vandalismo|cmbLocal=Estação|txtNumeroCarro=9|cmbLinha=Linha 3 - Vermelha|cmbSentido=Corinthians-Itaquera|cmbEstacao=Sé|txtDetalhes=pichação",
-            "[Ocorrência=Vandalismo][Local=Estação][Linha=Linha 3 - Vermelha][Estação=Sé][Detalhes=*pichação]")]
+        [InlineData("cmbOcorrencia=Vandalismo|cmbLocal=Estação|txtNumeroCarro=9|cmbLinha=Linha 3 - Vermelha|cmbSentido=Corinthians-Itaquera|cmbEstacao=Sé|txtDetalhes=pichação > 2 m & lixo",
+            "[Ocorrência=Vandalismo][Local=Estação][Linha=Linha 3 - Vermelha][Estação=Sé][Detalhes=*pichação &gt; 2 m &amp; lixo]")]
         [InlineData("cmbOcorrencia=Selecione o tipo de ocorrência|cmbLocal=Trem|txtNumeroCarro=7b|cmbSentido=Jabaquara|txtDetalhes=Informe detalhes da ocorrência",
             "[Ocorrência=][Local=Trem][Número do Carro=7b][Sentido=Jabaquara]")]
         public void Formulario_GenerateHtmlList_SoOsCamposDoLocal(string pares, string esperado)
@@ -183,10 +183,9 @@ namespace Metro.Tests
 
         // ---- line status ----
 
-        private List<StatusLinha> ConsultarSituacao()
+        private List<StatusLinha> ConsultarSituacao(RequisicaoWebService requisicao)
         {
             Apoio.Proxy(servidor);
-            var requisicao = new RequisicaoWebService();
             var fim = new ManualResetEventSlim();
             requisicao.OnCarregouStatusLinhas += () => fim.Set();
             // Off the test's own synchronization context, as the app calls it from a pool thread.
@@ -214,7 +213,10 @@ namespace Metro.Tests
                 "2;Linha 2-Verde;METRO;Operação Parcial;",
                 "1;Linha 1-Azul;METRO;Velocidade Reduzida;Lenta");
             Apoio.Banco(idioma);
-            var linhas = ConsultarSituacao();
+            var requisicao = new RequisicaoWebService();
+            ConsultarSituacao(requisicao);
+            // A second request on the same instance replaces the list.
+            var linhas = ConsultarSituacao(requisicao);
             Assert.Equal(esperado, string.Join("|", linhas.Select(l => string.Join(";", l.Nome, l.SituacaoNome, l.SituacaoImagem, l.LinhaEmpresa, l.SituacaoDescricao))));
             Assert.StartsWith(idioma == "pt" ? "Fonte: Operadora Principal. Atualizado em " : "Source: Operadora Principal. Updated on ", linhas[0].FonteEDataAtualizacao);
         }
@@ -255,15 +257,41 @@ namespace Metro.Tests
             {
                 Apoio.Banco("pt");
                 var contexto = Android.App.Application.Context;
-                Assert.True(new GerenciadorVersaoAndroid(contexto).VerificarAtualizacao());
-                Assert.True(new GerenciadorVersaoAndroid(contexto).VerificarAtualizacao());
                 var gerenciador = new GerenciadorVersaoAndroid(contexto);
+                // A list read before the check is read again after the inserts.
+                Assert.NotNull(gerenciador.ListagemVersoes);
+                Assert.True(gerenciador.VerificarAtualizacao());
+                Assert.Equal("21.00", gerenciador.UltimaVersaoConhecidaFormatado);
+                Assert.True(new GerenciadorVersaoAndroid(contexto).VerificarAtualizacao());
                 Assert.Equal("1.00 20.50 21.00 / Nova.", string.Join(" ", gerenciador.ListagemVersoes.Select(v => v.numeroVersao.ToString("0.00", CultureInfo.InvariantCulture)))
                     + " / " + gerenciador.ListagemVersoes.Last().descricaoAlteracao);
                 Assert.Equal("21.00", gerenciador.UltimaVersaoConhecidaFormatado);
                 Apoio.Proxy(null);
                 Assert.False(gerenciador.VerificarAtualizacao());
             }
+        }
+
+        [Fact]
+        public void Database_SobrescreverComStream_AbreACopiaNova()
+        {
+            Apoio.Banco("pt");
+            string caminho = Database.Connection.DatabasePath;
+            Database.Connection.Execute("DELETE FROM trj_linha");
+            new Database(caminho, System.IO.File.OpenRead(Apoio.MetroDb), true);
+            Assert.Equal(6, Database.Connection.ExecuteScalar<int>("SELECT COUNT(*) FROM trj_linha"));
+        }
+
+        [Fact]
+        public void SemTraducao_LinhaFicaDeFora_EstacaoSemHorarioEEndereco_GrafoSeMonta()
+        {
+            Apoio.Banco("en");
+            Database.Connection.Execute("DELETE FROM trj_linha_idioma WHERE linhaId = 15 AND idiomaId = 2");
+            Database.Connection.Execute("DELETE FROM trj_ponto_idioma WHERE pontoId IN (214, 1501) AND idiomaId = 2");
+            Assert.Equal("Line 1-Blue|Line 2-Green|Line 3-Red|Line 4-Yellow|Line 5-Lilac", string.Join("|", Linha.ConsultarLinhas(null).Select(l => l.Nome)));
+            var ponto = LinhaEstacoes.DetalharPonto(214);
+            Assert.Equal("Paulista  ", ponto.nome + " " + ponto.horario05 + ponto.endereco + " " + ponto.horario6);
+            var ordem = new List<ECustoTipo> { ECustoTipo.Tempo, ECustoTipo.Baldeacao, ECustoTipo.Financeiro };
+            Assert.Equal("43 min", new Resolvedor(GrafoFabricaSqLite.Fabricar(Database.Connection, false), ordem).Resolver("1", "7").CustoTempoFormatado);
         }
 
         // ---- opening hours ----

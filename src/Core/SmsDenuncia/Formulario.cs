@@ -68,6 +68,7 @@ namespace Core.SmsDenuncia
             cmbLinhaEn.Opcoes.Add("Line 2 - Green");
             cmbLinhaEn.Opcoes.Add("Line 3 - Red");
             cmbLinhaEn.Opcoes.Add("Line 5 - Lilac");
+            cmbLinhaEn.Opcoes.Add("Line 15 - Silver");
 
             CampoOpcoes cmbSentidoPt = new CampoOpcoes { Id = "cmbSentido", Descricao = "Sentido", Opcoes = new List<string>(), Idioma = idioma.Pt, DefaultValue = "Informe o sentido", StartsVisible = false };
             // This single empty entry is a placeholder until LoadSentido replaces the list with
@@ -151,7 +152,7 @@ namespace Core.SmsDenuncia
                     }
                     else if (parameter.StartsWith("v="))
                     {
-                        value = parameter.Replace("v=", string.Empty);
+                        value = parameter.Replace("v=", string.Empty).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
                     }
                 }
                 // Entries with an unknown or missing id are skipped. A repeated id overwrites the
@@ -269,7 +270,7 @@ namespace Core.SmsDenuncia
                             cmbLocal = value == defaultValue ? string.Empty : value;
                             break;
                         case "txtNumeroCarro":
-                            txtNumeroCarro = value == defaultValue ? string.Empty : value;
+                            txtNumeroCarro = value == defaultValue ? string.Empty : value.Replace(";", ",").Replace("-", " ");
                             break;
                         case "cmbLinha":
                             cmbLinha = value == defaultValue ? string.Empty : value;
@@ -281,7 +282,7 @@ namespace Core.SmsDenuncia
                             cmbEstacao = value == defaultValue ? string.Empty : value;
                             break;
                         case "txtDetalhes":
-                            txtDetalhes = value == defaultValue ? string.Empty : value;
+                            txtDetalhes = value == defaultValue ? string.Empty : value.Replace(";", ",").Replace("-", " ");
                             break;
                     }
                 }
@@ -310,7 +311,6 @@ namespace Core.SmsDenuncia
                         case "txtNumeroCarro":
                             // Free text must not contain ';' or '-', because the SMS uses "; " and
                             // " - " as separators. For example, "12-A;B" becomes "12 A,B".
-                            // Portuguese input is not rewritten this way.
                             txtNumeroCarro = value == defaultValue ? string.Empty : value.Replace(";", ",").Replace("-", " ");
                             break;
                         case "cmbLinha":

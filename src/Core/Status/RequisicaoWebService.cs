@@ -112,6 +112,7 @@ namespace Core.Status
 
 		protected void ParsearStatusLinhas(string xmlString)
 		{
+			lstStatusLinha = new List<StatusLinha>();
 			try
 			{
 				if (!string.IsNullOrEmpty(xmlString))
@@ -170,7 +171,7 @@ namespace Core.Status
 							l.Element("situacao").Value.Trim(), l.Element("descricao").Value.Trim(), dataUltimaAtualizacaoBusca, dataGeracao);
 
 						// A missing child element or a bad date throws here, and the outer catch
-						// drops the rest of the lines.
+						// drops the whole list, so Erro reports the failure.
 						lstStatusLinha.Add(statusLinha);
 					}
 
@@ -181,6 +182,7 @@ namespace Core.Status
 			}
 			catch (Exception ex) {
 				Console.WriteLine(ex.Message);
+				lstStatusLinha.Clear();
 			}
 		}
 	}

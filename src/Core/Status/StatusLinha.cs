@@ -101,8 +101,7 @@ namespace Core.Status
 		public StatusLinha(int codigo, string nome, string tipo, string situacao, string descricao, string dataAtualizacao, string dataGeracao)
 		{
 			Codigo = codigo;
-			// Nome holds the localized name, not the feed name, so the Line 5 checks below compare
-			// against the translated text.
+			// Nome holds the localized name, so the Line 5 checks below compare the feed name.
 			Nome = RetornoToNome(nome);
 			Tipo = tipo;
 			SituacaoNome = RetornoToSituacaoNome(situacao);
@@ -127,12 +126,12 @@ namespace Core.Status
             DataGeracaoFormatada = DataGeracao.ToString("d/M/yyyy HH:mm:ss");
 
 			// Tipo decides first; the Line 5 names also route to ViaMobilidade.
-			if (this.Tipo == TIPO_METRO && this.Nome != "Linha 5-Lilás" && this.Nome != "Linha 5 - Lilás")
+			if (this.Tipo == TIPO_METRO && nome != "Linha 5-Lilás" && nome != "Linha 5 - Lilás")
 			{
 				this.LinhaEmpresa = ELinhaEmpresa.Metro;
 				this.Ordem = this.Codigo;
 			}
-			else if (this.Tipo == TIPO_VIA_MOBILIDADE || this.Nome == "Linha 5-Lilás" || this.Nome == "Linha 5 - Lilás")
+			else if (this.Tipo == TIPO_VIA_MOBILIDADE || nome == "Linha 5-Lilás" || nome == "Linha 5 - Lilás")
 			{
 				this.LinhaEmpresa = ELinhaEmpresa.ViaMobilidade;
 				this.Ordem = 9999;
