@@ -215,8 +215,10 @@ namespace Metro
                     else
                     {
                         // A dialog is still open, so the notice is deferred until the welcome
-                        // dialog is accepted.
+                        // dialog is accepted; the UI thread checks again in case Aceitar ran
+                        // before the field was set.
                         exibirAvisoNovaVersao = 1;
+                        RunOnUiThread(() => ExibirAlertaNovaVersao());
                     }
                 }
                 else

@@ -156,7 +156,8 @@ namespace Metro
 				
 				if (gerenciadorVersaoAndroid.VerificarAtualizacao ()) {
 					// When the first-access notice is open, the update alert is deferred by
-					// setting the flag to 1. The notice's OK handler then shows it.
+					// setting the flag to 1. The notice's OK handler then shows it, or the call
+					// posted below does if OK was tapped before the flag was set.
 					if (!exibindoAlerta) {
 						// This runs on a pool thread, so the dialog has to be posted to the UI
 						// thread.
@@ -165,6 +166,7 @@ namespace Metro
 						jaExibiuAlert = true;
 					} else {
 						exibirAvisoNovaVersao = 1;
+						RunOnUiThread (() => ExibirAlertaNovaVersao ());
 					}
 				} else {
 					exibirAvisoNovaVersao = -1;
