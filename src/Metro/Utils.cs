@@ -83,6 +83,7 @@ namespace Metro
                     }
                     else
                     {
+                        response.Close();
                         Log.Info("Status da conexão", "Conexão indisponível");
                         return false;
                     }
