@@ -153,8 +153,7 @@ namespace Metro
 			}
 			catch (Exception ex)
 			{
-				// The error text built below is never shown or logged; the user is only sent back
-				// to SmsDenuncia.
+				// The error text built below goes back to SmsDenuncia, which shows it in an alert.
 				StackTrace trace = new StackTrace(ex, true);
 				StackFrame frame = trace.GetFrame(0);
 				int line = frame.GetFileLineNumber();
@@ -168,9 +167,10 @@ namespace Metro
 				erro += "Base exception: " + ex.GetBaseException().Message + "\r\n";
 				erro += "Source: " + frame2.GetFileName() + ", line: " + line2.ToString () + "\r\n";
 
-				Intent intent = new Intent (context, typeof(SmsDenuncia));
+				Intent intent = new Intent (ApplicationContext, typeof(SmsDenuncia));
 				intent.AddFlags (ActivityFlags.NewTask);
-				context.StartActivity (intent);
+				intent.PutExtra ("error", erro);
+				ApplicationContext.StartActivity (intent);
 			}		
 		}
 
