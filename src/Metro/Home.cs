@@ -130,9 +130,8 @@ namespace Metro
 
 		public override void OnBackPressed()
 		{
-			base.OnBackPressed();
-			// Sends the task to the background after the base handling, so leaving Home puts the
-			// app in the background.
+			// Sends the task to the background without the base handling, which would finish
+			// Home, so leaving Home only puts the app in the background.
 			MoveTaskToBack(true);
 		}
 
