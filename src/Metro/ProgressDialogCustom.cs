@@ -19,7 +19,7 @@ namespace Metro
 	public class ProgressDialogCustom : Dialog
 	{
         //Armazena objeto de animação da classe
-        private static ImageView imgCarregando;
+        private ImageView imgCarregando;
 
         // Referência sobre qual activity está usando o objeto criado
         private bool isTarifas = false;
@@ -82,8 +82,6 @@ namespace Metro
 		{
 			base.Dismiss();
 
-		    // imgCarregando is static and holds the view of the most recently created dialog, so
-		    // with two instances this can clear the other one's animation.
 		    imgCarregando.ClearAnimation();
 		}
 	}
