@@ -71,9 +71,6 @@ namespace Metro {
 
 		protected override void OnStop() {
 			base.OnStop();
-			// OnDestroy is called directly here as well as being called again by the system later,
-			// so any cleanup in it can run twice.
-			this.OnDestroy();
 		}
 
 		public override void OnWindowFocusChanged(bool hasFocus) {
