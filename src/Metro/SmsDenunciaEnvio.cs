@@ -484,6 +484,7 @@ namespace Metro
 					Intent intent = new Intent (context, typeof(SmsDenuncia));
 					intent.AddFlags (ActivityFlags.NewTask);
 					context.StartActivity (intent);
+					((Activity)view.Context).Finish ();
 					return true;
 				}
 				else if (_url.IndexOf ("#smscancel") > -1) {
@@ -537,6 +538,7 @@ namespace Metro
 					// Activity.
 					intentSms.SetFlags (ActivityFlags.NewTask);
 					context.StartActivity (intentSms);
+					((Activity)view.Context).Finish ();
 
 					return true;
 				}
@@ -554,6 +556,7 @@ namespace Metro
 				Intent intent = new Intent (context, typeof(SmsDenuncia));
 				intent.AddFlags (ActivityFlags.NewTask);
 				context.StartActivity (intent);
+				((Activity)view.Context).Finish ();
 			}
 		}
     }
