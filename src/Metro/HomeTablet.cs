@@ -200,7 +200,9 @@ namespace Metro
 
 			ImageButton btnCancelarDiretoDoMetro = (ImageButton) FindViewById (Resource.Id.btnCancelarDiretoDoMetro);
 			// Cancelling aborts the request and shows the no-connection panel, which holds the
-			// retry button.
+			// retry button. Every refresh comes here, so the handler is added on the first only.
+			if (cancelarLigado) return;
+			cancelarLigado = true;
 			btnCancelarDiretoDoMetro.Click += delegate {
 				CancelarDiretoDoMetro();
 				imgCarregandoDiretoDoMetro.ClearAnimation();
@@ -472,6 +474,7 @@ namespace Metro
 		//Atributos
 		private static bool jaExibiuAlert = false;
 		private bool exibindoAlerta = false;
+		private bool cancelarLigado = false;
 		private int exibirAvisoNovaVersao = 0;
 		private RelativeLayout viewCarregandoDiretoDoMetro;
 		private RelativeLayout viewDiretoDoMetro;
