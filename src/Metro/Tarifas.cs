@@ -211,9 +211,8 @@ namespace Metro
 		}
 
 		protected void CancelarTarifas(){
-			//Desfaz o dialog e retorna para a tela de Informações do APP
+			//Desfaz o dialog; a tela seguinte é aberta pelo handler de cancelamento
 			progress.Dismiss();
-			StartActivity(typeof(Informacoes));
 		}
 
 		public void CarregouTarifas(){
