@@ -16,7 +16,7 @@ namespace Metro
 	[Activity(ScreenOrientation = global::Android.Content.PM.ScreenOrientation.Portrait, ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation | Android.Content.PM.ConfigChanges.ScreenSize, HardwareAccelerated=true)]			
 	public class SmsDenuncia : Activity
 	{
-		private static WebView localWebView;
+		private WebView localWebView;
 		private static Context context;
 		private const string CAMINHO = "informacoes";
 
