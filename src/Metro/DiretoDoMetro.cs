@@ -464,6 +464,7 @@ namespace Metro
             builder.SetTitle(Resource.String.genericTroubleTitle);
             builder.SetIcon(0);
             builder.SetMessage(GetText(Resource.String.msgPowerSave));
+            builder.SetCancelable(false);
             builder.SetNegativeButton(GetText(Resource.String.genericCancel), (s, ev) =>
             {
                 callback(false);

@@ -297,6 +297,7 @@ namespace Metro
 			builder.SetTitle (Resource.String.alert_concordar_consumo_titulo);	
 			builder.SetIcon (0);	
 			builder.SetMessage(GetText(Resource.String.alert_concordar_consumo_msg));
+			builder.SetCancelable (false);
 			builder.SetNegativeButton(GetText(Resource.String.alert_concordar_consumo_nao), delegate(object s, DialogClickEventArgs ev) { 
 				// The callback fires before Informacoes starts, releasing the waiting worker
 				// thread with false.

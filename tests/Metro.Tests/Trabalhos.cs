@@ -211,6 +211,8 @@ namespace Metro.Tests
                 d.Execute("dialog positive");
                 string tela = d.Execute("tap btnDiretomero");
                 Assert.Contains("dialog: \"Atenção\" / \"A consulta da situação das linhas usa a conexão de dados do aparelho", tela);
+                // The consent needs a button: back leaves it open.
+                Assert.Contains("dialog: \"Atenção\"", d.Execute("back"));
                 tela = d.Execute("dialog positive");
                 Assert.Matches("  \"Fonte: Operadora Principal. Atualizado em \\d\\d/\\d\\d/\\d{4} às \\d\\d:\\d\\dh\"\n"
                     + "  row: \\[icons_health_status_3_line\\] \"Linha 1-Azul\" \\[estado_verde\\] \"Operação Normal\"\n"
