@@ -9,6 +9,7 @@ using Core;
 using Core.Model;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Metro
@@ -86,10 +87,10 @@ namespace Metro
             txtCustoDetalhe.Text = trajeto.Custos[ECustoTipo.Baldeacao].ToString();
 
             int i = 0;
-            // Rows are step indexes and columns note indexes, so a step holds at most five notes;
-            // a sixth would throw IndexOutOfRangeException when stored.
-            string[,] tituloObservacao = new string[trajeto.Passos.Count, 5];
-            string[,] conteudoObservacao = new string[trajeto.Passos.Count, 5];
+            // Rows are step indexes and columns note indexes, as many as the step with the most notes.
+            int maxObservacoes = trajeto.Passos.Select(p => p.Observacoes == null ? 0 : p.Observacoes.Count).DefaultIfEmpty(0).Max();
+            string[,] tituloObservacao = new string[trajeto.Passos.Count, maxObservacoes];
+            string[,] conteudoObservacao = new string[trajeto.Passos.Count, maxObservacoes];
 
             foreach (TrajetoPasso trajetoPasso in trajeto.Passos)
             {

@@ -122,7 +122,22 @@ namespace Metro.Tests
                 d.Execute("dialog positive");
                 d.Execute("tap txtEstacaoOrigem");
                 Assert.Equal("android.intent.action.VIEW http://maps.google.com/maps?q=-23.48007,-46.60356", Intent(d));
+                // A step with six notes shows all six.
+                string notas = "[" + string.Join(",", Enumerable.Range(1, 6).Select(n => "{\"tipo\":1,\"textoReduzido\":\"Nota " + n + "\",\"textoCompleto\":\"Texto " + n + "\"}")) + "]";
+                using (var banco = new SQLite.SQLiteConnection(Path.Combine(d.Options.DataFolder, "databases", "Metro.db")))
+                    banco.Execute("UPDATE trj_linha_idioma SET observacoesEmbarque = ? WHERE linhaId = 1 AND idiomaId = 1", notas);
+                // The route graph is kept for the process: it is built again from the changed copy, then dropped.
+                Grafo.Esquecer();
+                d.Execute("back");
+                tela = d.Execute("tap btnAvancar");
+                Grafo.Esquecer();
+                Assert.Contains("  row: \"Nota 5\"\n  row: \"Nota 6\"\n", tela);
             }
+        }
+
+        private class Grafo : Core.GrafoFabricaSqLite
+        {
+            public static void Esquecer() { singleton = null; }
         }
 
         [Fact]
