@@ -13,7 +13,7 @@ namespace Metro
     /// <summary>
     /// Picks a station for trip planning and hands its id back to the caller through the result.
     /// </summary>
-    [Activity(Label = "Metro.DF", ConfigurationChanges = Global.AndroidConfigurationChanges, WindowSoftInputMode = Global.AndroidWindowSoftInputMode, LaunchMode = Android.Content.PM.LaunchMode.SingleInstance)]
+    [Activity(Label = "Metro.DF", ConfigurationChanges = Global.AndroidConfigurationChanges, WindowSoftInputMode = Global.AndroidWindowSoftInputMode, LaunchMode = Android.Content.PM.LaunchMode.Multiple)]
     public class SelecionarEstacao : ListActivity
     {
         private Metro.EstacoesAdapter adapter;
