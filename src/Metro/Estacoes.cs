@@ -80,6 +80,7 @@ namespace Metro
 
             edtBuscar.KeyPress += (sender, e) =>
             {
+                e.Handled = false;
                 // Deletions are filtered here too; Handled stays false so the key still edits the
                 // text.
                 if (e.KeyCode == Keycode.Del) //backspace

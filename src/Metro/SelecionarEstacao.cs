@@ -62,6 +62,7 @@ namespace Metro
             // screen.
             edtBuscar.KeyPress += (sender, e) =>
             {
+                e.Handled = false;
                 if (e.KeyCode == Keycode.Del) //backspace
                 {
                     adapter.FiltrarEstacoes(edtBuscar.Text + "");
