@@ -28,13 +28,14 @@ namespace Metro
 		private WebView localWebView;
 		private static Context context;
 
-		private static int pontoId;
+		private int pontoId;
 		private int linhaId;
 
 		private const string CAMINHO = "linhas_estacoes";
 
 		private class MapaArredoresWebViewClient : WebViewClient
 		{
+			internal int pontoId;
 			public override bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request)
 			{
 				string url = request.Url.ToString();
@@ -42,8 +43,7 @@ namespace Metro
 				if (url.Contains("abrir://mapaarredores"))
 				{
 					if(conexao) {
-						// The point is looked up again by the static pontoId, so it reflects the
-						// last DetalheEstacao created, not necessarily this page's instance.
+						// The point is looked up again by the pontoId of this page's instance.
 						var ponto = LinhaEstacoes.DetalharPonto(pontoId);
 						Utils.CarregarMapaArredores(context, ponto.latitude, ponto.longitude);						
 					}
@@ -114,7 +114,7 @@ namespace Metro
 
 			localWebView.Settings.JavaScriptEnabled = true;
 			localWebView.SetWebChromeClient(new WebChromeClient());
-			localWebView.SetWebViewClient(new MapaArredoresWebViewClient());
+			localWebView.SetWebViewClient(new MapaArredoresWebViewClient { pontoId = this.pontoId });
 			// The name "JSCS" is the object name the page's JavaScript uses; renaming it breaks
 			// the page.
 			localWebView.AddJavascriptInterface(new JSCS(this), "JSCS");
