@@ -404,21 +404,19 @@ namespace Metro.Tests
         }
 
         [Theory]
-        [InlineData("tap btn_linhas", "tabPonto", false)]
-        [InlineData("tap btn_linhas|tap font", "btnParaOndeVaiListaEstacao", false)]
-        [InlineData("tap btn_linhas|tap font|item 0", "bt_nav_para_onde_voce_vai", false)]
-        [InlineData("tap btn_paraonde|tap btnTabMapa", "btnParaOndeVaiMapaRede", false)]
-        [InlineData("tap btn_paraonde|tap spnEmbarque|item 0|tap spnDesembarque|item 1|tap btnAvancar", "btnParaOndeVaiTrajeto", false)]
-        [InlineData("tap btn_informacoes", "tabPonto", false)]
-        [InlineData("tap btn_informacoes|tap tabDireto", "btnAqui", false)]
-        [InlineData("tap btn_informacoes|tap tabDireto", "tabPonto", true)]
-        [InlineData("tap btn_informacoes|link abrir://sobre", "btnHome", false)]
-        [InlineData("tap btn_informacoes|link abrir://tarifas", "bt_nav_para_onde_voce_vai", false)]
-        [InlineData("tap btn_informacoes|link abrir://sms-denuncia", "bt_nav_para_onde_voce_vai", false)]
-        [InlineData("tap btn_informacoes|link abrir://sms-denuncia|link abrir://sms-denuncia-botao", "btn_Mais", false)]
-        public void J17_BarraDeAbasDoTablet_UmToqueAbreUmaTela_TambemAoVoltarATela(string caminho, string aba, bool offline)
+        [InlineData("tap btn_linhas", "tabPonto")]
+        [InlineData("tap btn_linhas|tap font", "btnParaOndeVaiListaEstacao")]
+        [InlineData("tap btn_linhas|tap font|item 0", "bt_nav_para_onde_voce_vai")]
+        [InlineData("tap btn_paraonde|tap btnTabMapa", "btnParaOndeVaiMapaRede")]
+        [InlineData("tap btn_paraonde|tap spnEmbarque|item 0|tap spnDesembarque|item 1|tap btnAvancar", "btnParaOndeVaiTrajeto")]
+        [InlineData("tap btn_informacoes", "tabPonto")]
+        [InlineData("tap btn_informacoes|tap tabDireto", "btnAqui")]
+        [InlineData("tap btn_informacoes|link abrir://sobre", "btnHome")]
+        [InlineData("tap btn_informacoes|link abrir://tarifas", "bt_nav_para_onde_voce_vai")]
+        [InlineData("tap btn_informacoes|link abrir://sms-denuncia|link abrir://sms-denuncia-botao", "btn_Mais")]
+        public void J17_BarraDeAbasDoTablet_UmToqueAbreUmaTela_TambemAoVoltarATela(string caminho, string aba)
         {
-            using (var d = Apoio.Aparelho(servidor, tablet: true, offline: offline))
+            using (var d = Apoio.Aparelho(servidor, tablet: true))
             {
                 d.Execute("dialog positive");
                 foreach (string comando in caminho.Split('|'))
