@@ -98,6 +98,8 @@ namespace Metro
 					webForm = new WebForm (WebForm.DeviceType.Tablet, cancelar, avancar, ou, false);
 				}
 
+				// The form reads the lines and occurrences from Database.Connection.
+				Utils.CarregarBanco (ApplicationContext);
 				formulario = new Formulario ((Core.SmsDenuncia.Formulario.idioma)((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En));
 
 
