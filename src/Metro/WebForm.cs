@@ -229,7 +229,7 @@ namespace Metro
             return "open://#" + comando + "#fieldsstring" + codificado;
         }
 
-        private static string Html(string texto)
+        internal static string Html(string texto)
         {
             return (texto ?? string.Empty).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
         }

@@ -152,7 +152,7 @@ namespace Core.SmsDenuncia
                     }
                     else if (parameter.StartsWith("v="))
                     {
-                        value = parameter.Replace("v=", string.Empty).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;");
+                        value = Metro.WebForm.Html(parameter.Replace("v=", string.Empty));
                     }
                 }
                 // Entries with an unknown or missing id are skipped. A repeated id overwrites the
