@@ -66,7 +66,7 @@ namespace Core
 			if (Pontos.ContainsKey( codigo ))
 			{
 				retorno = Pontos[codigo];
-				if ((retorno.Nome != nome) || (retorno.EhEstacao != ehEstacao) || (retorno.Linha_ != linha)) Console.Error.WriteLine("ERRO: Adicionando ponto: informações novas diferentes das atuais ({0}).", retorno.Codigo);
+				if ((retorno.Nome != nome) || (retorno.EhEstacao != ehEstacao) || (retorno.Linha != linha)) Console.Error.WriteLine("ERRO: Adicionando ponto: informações novas diferentes das atuais ({0}).", retorno.Codigo);
 			}
 			else
 			{

@@ -75,8 +75,8 @@ namespace Core
                 {
                     if (this.Entrada != null && this.Entrada.ObservacoesEmbarque != null && this.Entrada.ObservacoesEmbarque.Count > 0)
                         return this.Entrada.ObservacoesEmbarque;
-                    if (this.Linha_ != null && this.Linha_.ObservacoesEmbarque != null && this.Linha_.ObservacoesEmbarque.Count > 0)
-                        return ParseObservacoes(this.Linha_.ObservacoesEmbarque);
+                    if (this.Linha != null && this.Linha.ObservacoesEmbarque != null && this.Linha.ObservacoesEmbarque.Count > 0)
+                        return ParseObservacoes(this.Linha.ObservacoesEmbarque);
                 }
                 return ParseObservacoes(this.observacoesEmbarque);
             }
@@ -94,8 +94,8 @@ namespace Core
                 {
                     if (this.Entrada != null && this.Entrada.ObservacoesBaldeacao != null && this.Entrada.ObservacoesBaldeacao.Count > 0)
                         return this.Entrada.ObservacoesBaldeacao;
-                    if (this.Linha_ != null && this.Linha_.ObservacoesBaldeacao != null && this.Linha_.ObservacoesBaldeacao.Count > 0)
-                        return ParseObservacoes(this.Linha_.ObservacoesBaldeacao);
+                    if (this.Linha != null && this.Linha.ObservacoesBaldeacao != null && this.Linha.ObservacoesBaldeacao.Count > 0)
+                        return ParseObservacoes(this.Linha.ObservacoesBaldeacao);
                 }
                 return ParseObservacoes(this.observacoesBaldeacao);
             }
@@ -117,7 +117,7 @@ namespace Core
             protected set;
         }
 
-        public Linha Linha_
+        public Linha Linha
         {
             get;
             protected set;
@@ -145,7 +145,7 @@ namespace Core
             Codigo = codigo;
             Nome = nome;
             EhEstacao = ehEstacao;
-            Linha_ = linha;
+            Linha = linha;
             Ligacoes = new List<Ligacao>();
             HorariosFuncionamento = new List<Horario>();
             Entrada = null;
@@ -257,7 +257,7 @@ namespace Core
                         luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$nomeEstacao}", RecuperarNomeEstacao());
                         // Bus-terminal lines of type EMTU get the "at the terminal" wording, every
                         // other line the "at the station" wording.
-                        if (this.Linha_ != null && this.Linha_.Tipo == ELinhaTipo.EMTU)
+                        if (this.Linha != null && this.Linha.Tipo == ELinhaTipo.EMTU)
                             luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("noTerminal"));
                         else
                             luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("naEstacao"));

@@ -84,7 +84,7 @@ namespace Core
             {
                 if (chegada.Tipo == ELigacaoTipo.Viagem) return 0;
             }
-            return ligacao.Origem.Linha_.CustoEmbarque;
+            return ligacao.Origem.Linha.CustoEmbarque;
         }
     }
 }

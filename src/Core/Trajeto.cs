@@ -91,15 +91,15 @@ namespace Core
                     {
                         if (LinhaOrigem == null)
                         {
-                            LinhaOrigem = plataforma.Linha_;
-                            Passos.Add(new TrajetoPasso(ELigacaoTipo.Entrada, String.Format(Mensagem.TextoMensagem("passoEmbarque"), plataforma.RecuperarNomeEstacao(), plataforma.Linha_.Nome, ligacao.Sentido.RecuperarNomeEstacao()), SemVazio(plataforma.ObservacoesEmbarque)));
+                            LinhaOrigem = plataforma.Linha;
+                            Passos.Add(new TrajetoPasso(ELigacaoTipo.Entrada, String.Format(Mensagem.TextoMensagem("passoEmbarque"), plataforma.RecuperarNomeEstacao(), plataforma.Linha.Nome, ligacao.Sentido.RecuperarNomeEstacao()), SemVazio(plataforma.ObservacoesEmbarque)));
                         }
                         else
                         {
-                            Passos.Add(new TrajetoPasso(ELigacaoTipo.Baldeacao, String.Format(Mensagem.TextoMensagem("passoBaldeacao"), plataforma.RecuperarNomeEstacao(), plataforma.Linha_.Nome, ligacao.Sentido.RecuperarNomeEstacao()), SemVazio(plataforma.ObservacoesBaldeacao)));
+                            Passos.Add(new TrajetoPasso(ELigacaoTipo.Baldeacao, String.Format(Mensagem.TextoMensagem("passoBaldeacao"), plataforma.RecuperarNomeEstacao(), plataforma.Linha.Nome, ligacao.Sentido.RecuperarNomeEstacao()), SemVazio(plataforma.ObservacoesBaldeacao)));
                         }
                     }
-                    LinhaDestino = plataforma.Linha_;
+                    LinhaDestino = plataforma.Linha;
                 }
                 else if (ligacao.Tipo == ELigacaoTipo.Saida)
                 {
