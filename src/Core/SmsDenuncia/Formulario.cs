@@ -115,14 +115,14 @@ namespace Core.SmsDenuncia
         {
             //Carregar combo estacao da linha 
             descricaoLinha = descricaoLinha.Split('-')[0].Trim();
-            var campoCombo2 = (CampoOpcoes)this.Campos.Find(o => o.Id == "cmbEstacao");
-            var opcoes2 = Core.Linha.ConsultarEstacoes(descricaoLinha);
-            campoCombo2.Opcoes.Clear();
-            foreach (string opcao2 in opcoes2)
+            var campoCombo = (CampoOpcoes)this.Campos.Find(o => o.Id == "cmbEstacao");
+            var opcoes = Core.Linha.ConsultarEstacoes(descricaoLinha);
+            campoCombo.Opcoes.Clear();
+            foreach (string opcao in opcoes)
             {
-                campoCombo2.Opcoes.Add(opcao2);
+                campoCombo.Opcoes.Add(opcao);
             }
-            return campoCombo2.Opcoes;
+            return campoCombo.Opcoes;
         }
 
         public string GenerateHtmlList(string fieldsString, idioma _idioma)
@@ -293,20 +293,20 @@ namespace Core.SmsDenuncia
                     // again. This form supplies the Portuguese option at the same position as the
                     // chosen English option.
                     var formularioPt = new Formulario(idioma.Pt);
-                    int __index;
+                    int indice;
                     switch (id)
                     {
                         case "cmbOcorrencia":
-                            __index = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
+                            indice = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
                             // Translation works by position only. The Portuguese and English
                             // option lists of a field must keep the same order. Any English index
                             // must also exist in the Portuguese list. A value not found in the
                             // English list gives index -1 and becomes empty.
-                            cmbOcorrencia = __index > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[__index] : string.Empty;
+                            cmbOcorrencia = indice > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[indice] : string.Empty;
                             break;
                         case "cmbLocal":
-                            __index = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
-                            cmbLocal = __index > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[__index] : string.Empty;
+                            indice = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
+                            cmbLocal = indice > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[indice] : string.Empty;
                             break;
                         case "txtNumeroCarro":
                             // Free text must not contain ';' or '-', because the SMS uses "; " and
@@ -314,8 +314,8 @@ namespace Core.SmsDenuncia
                             txtNumeroCarro = value == defaultValue ? string.Empty : value.Replace(";", ",").Replace("-", " ");
                             break;
                         case "cmbLinha":
-                            __index = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
-                            cmbLinha = __index > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[__index] : string.Empty;
+                            indice = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value);
+                            cmbLinha = indice > -1 ? ((CampoOpcoes)formularioPt.Campos.Find(o => o.Id == id && o.Idioma == idioma.Pt)).Opcoes[indice] : string.Empty;
                             break;
                         case "cmbSentido":
                             // This uses cmbLinha as already translated. That only works when the
@@ -328,8 +328,8 @@ namespace Core.SmsDenuncia
                                 // the Portuguese list. So the English combo must hold exactly one
                                 // more leading entry than the list returned by LoadSentido.
                                 // Choosing that first entry gives -1 and an empty direction.
-                                __index = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value) - 1;
-                                cmbSentido = __index > -1 ? formularioPt.LoadSentido(cmbLinha)[__index] : string.Empty;
+                                indice = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value) - 1;
+                                cmbSentido = indice > -1 ? formularioPt.LoadSentido(cmbLinha)[indice] : string.Empty;
                             }
                             else
                             {
@@ -341,8 +341,8 @@ namespace Core.SmsDenuncia
                             {
                                 // This uses the same one-position offset as the direction: English
                                 // index 3 reads Portuguese station index 2.
-                                __index = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value) - 1;
-                                cmbEstacao = __index > -1 ? formularioPt.LoadEstacao(cmbLinha)[__index] : string.Empty;
+                                indice = ((CampoOpcoes)this.Campos.Find(o => o.Id == id && o.Idioma == _idioma)).Opcoes.FindIndex(o => o == value) - 1;
+                                cmbEstacao = indice > -1 ? formularioPt.LoadEstacao(cmbLinha)[indice] : string.Empty;
                             }
                             else
                             {
@@ -360,14 +360,14 @@ namespace Core.SmsDenuncia
             // Each error Id has one text per language. A lookup needs both Id and language to find
             // the right entry.
             List<Erro> erros = new List<Erro> {
-                 new Erro { Id = 1, _Idioma = idioma.Pt, Texto = "Selecione o tipo de ocorrência." },
-                 new Erro { Id = 1, _Idioma = idioma.En, Texto = "Select the occurrence type." },
-                 new Erro { Id = 2, _Idioma = idioma.Pt, Texto = "Selecione o local da ocorrência." },
-                 new Erro { Id = 2, _Idioma = idioma.En, Texto = "Select the occurrence location." },
-                 new Erro { Id = 3, _Idioma = idioma.Pt, Texto = "Informe o número do carro ou a linha, o sentido e a próxima estação." },
-                 new Erro { Id = 3, _Idioma = idioma.En, Texto = "Enter the car number or line, direction and next station." },
-                 new Erro { Id = 4, _Idioma = idioma.Pt, Texto = "Informe a linha e a estação." },
-                 new Erro { Id = 4, _Idioma = idioma.En, Texto = "Enter line and station." }
+                 new Erro { Id = 1, Idioma = idioma.Pt, Texto = "Selecione o tipo de ocorrência." },
+                 new Erro { Id = 1, Idioma = idioma.En, Texto = "Select the occurrence type." },
+                 new Erro { Id = 2, Idioma = idioma.Pt, Texto = "Selecione o local da ocorrência." },
+                 new Erro { Id = 2, Idioma = idioma.En, Texto = "Select the occurrence location." },
+                 new Erro { Id = 3, Idioma = idioma.Pt, Texto = "Informe o número do carro ou a linha, o sentido e a próxima estação." },
+                 new Erro { Id = 3, Idioma = idioma.En, Texto = "Enter the car number or line, direction and next station." },
+                 new Erro { Id = 4, Idioma = idioma.Pt, Texto = "Informe a linha e a estação." },
+                 new Erro { Id = 4, Idioma = idioma.En, Texto = "Enter line and station." }
             };
 
             if (!string.IsNullOrEmpty(cmbOcorrencia))
@@ -379,7 +379,7 @@ namespace Core.SmsDenuncia
                 // Errors are returned in the same string channel as the report. The "erro#" prefix
                 // is how a caller tells them apart. The text after '#' is in the requested
                 // language.
-                return "erro#" + erros.Find(o => o.Id == 1 && o._Idioma == _idioma).Texto;
+                return "erro#" + erros.Find(o => o.Id == 1 && o.Idioma == _idioma).Texto;
             }
 
             if (!string.IsNullOrEmpty(cmbLocal))
@@ -388,7 +388,7 @@ namespace Core.SmsDenuncia
             }
             else
             {
-                return "erro#" + erros.Find(o => o.Id == 2 && o._Idioma == _idioma).Texto;
+                return "erro#" + erros.Find(o => o.Id == 2 && o.Idioma == _idioma).Texto;
             }
 
             // Both checks above have already returned on empty values, so this condition always
@@ -427,7 +427,7 @@ namespace Core.SmsDenuncia
                     }
                     else
                     {
-                        return "erro#" + erros.Find(o => o.Id == 3 && o._Idioma == _idioma).Texto;
+                        return "erro#" + erros.Find(o => o.Id == 3 && o.Idioma == _idioma).Texto;
                     }
                 }
                 if (cmbLocal.ToLower() == "estação")
@@ -439,7 +439,7 @@ namespace Core.SmsDenuncia
                     }
                     else
                     {
-                        return "erro#" + erros.Find(o => o.Id == 4 && o._Idioma == _idioma).Texto;
+                        return "erro#" + erros.Find(o => o.Id == 4 && o.Idioma == _idioma).Texto;
                     }
                 }
                 // The details section is always appended, even when it is empty. A minimal valid
@@ -473,7 +473,7 @@ namespace Core.SmsDenuncia
         private class Erro
         {   
             public int Id { get; set; }
-            public idioma _Idioma { get; set; }            
+            public idioma Idioma { get; set; }            
             public string Texto { get; set; }
         }
 
