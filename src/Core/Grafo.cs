@@ -84,12 +84,12 @@ namespace Core
 		{
 			Ponto origem = Pontos[origemCodigo];
 			Ponto destino = Pontos[destinoCodigo];
-			Ponto linha;
+			Ponto sentido;
             // A direction code of "0" means no direction; any other code must already exist as a
             // point.
-            if (!"0".Equals(sentidoCodigo)) linha = Pontos[sentidoCodigo];
-			else linha = null;
-			Ligacao retorno = origem.AdicionarLigacao( destino, linha, tipo, ECustoTipo.Tempo, custoTempo );
+            if (!"0".Equals(sentidoCodigo)) sentido = Pontos[sentidoCodigo];
+			else sentido = null;
+			Ligacao retorno = origem.AdicionarLigacao( destino, sentido, tipo, ECustoTipo.Tempo, custoTempo );
             // A financial cost is recorded only when positive; a transfer always adds a transfer
             // cost of 1.
             if (custoFinanceiro > 0) retorno.AdicionarCusto(ECustoTipo.Financeiro, custoFinanceiro);

@@ -40,16 +40,16 @@ namespace Core
 			int idioma = Idioma.idiomaId;
 			var cmd = new SQLiteCommand (conn);
 			cmd.CommandText = "SELECT CAST(linhaId AS VARCHAR(50)) AS codigo, tipo, custoEmbarque, linhaNumero AS numero FROM trj_linha ORDER BY linhaId";
-			List<Core.Model.trj_linha> lista1 = cmd.ExecuteQuery<Core.Model.trj_linha>();
-			List<Core.Model.trj_linha> lista2 = new List<Core.Model.trj_linha>();
-			foreach (Core.Model.trj_linha l in lista1)
+			List<Core.Model.trj_linha> linhas = cmd.ExecuteQuery<Core.Model.trj_linha>();
+			List<Core.Model.trj_linha> linhasIdioma = new List<Core.Model.trj_linha>();
+			foreach (Core.Model.trj_linha l in linhas)
 			{
-				// One translated lookup per line; lista2 stays index-aligned with lista1 for the
+				// One translated lookup per line; linhasIdioma stays index-aligned with linhas for the
 				// loop below.
-				lista2.Add(Linha.RecuperarLinha(l.codigo, idioma));
+				linhasIdioma.Add(Linha.RecuperarLinha(l.codigo, idioma));
 			}
-			for (int i = 0; i < lista1.Count; i++)
-				g.AdicionarLinha( lista1[i].codigo.ToString(), lista2[i]?.nome, (ELinhaTipo) lista1[i].tipo, lista1[i].custoEmbarque, lista2[i]?.observacoesEmbarque, lista2[i]?.observacoesBaldeacao, lista1[i].numero);
+			for (int i = 0; i < linhas.Count; i++)
+				g.AdicionarLinha( linhas[i].codigo.ToString(), linhasIdioma[i]?.nome, (ELinhaTipo) linhas[i].tipo, linhas[i].custoEmbarque, linhasIdioma[i]?.observacoesEmbarque, linhasIdioma[i]?.observacoesBaldeacao, linhas[i].numero);
 			cmd = null;
 		}
 		protected static void CarregarPontos(Grafo g, SQLiteConnection conn)
@@ -57,19 +57,19 @@ namespace Core
 			int idioma = Idioma.idiomaId;
 			var cmd = new SQLiteCommand (conn);
 			cmd.CommandText = "SELECT CAST(pontoId AS VARCHAR(50)) AS codigo, nome, ehEstacao, CAST(linhaId AS VARCHAR(50)) AS linhaCodigo, latitude , longitude FROM trj_ponto ORDER BY pontoId";
-			List<Core.Model.trj_ponto> lista1 = cmd.ExecuteQuery<Core.Model.trj_ponto>();
-			List<Core.Model.trj_ponto> lista2 = new List<Core.Model.trj_ponto>();
-			foreach (Core.Model.trj_ponto p in lista1)
+			List<Core.Model.trj_ponto> pontos = cmd.ExecuteQuery<Core.Model.trj_ponto>();
+			List<Core.Model.trj_ponto> pontosIdioma = new List<Core.Model.trj_ponto>();
+			foreach (Core.Model.trj_ponto p in pontos)
 			{
-				lista2.Add(Ponto.RecuperarPonto(p.codigo, idioma));
+				pontosIdioma.Add(Ponto.RecuperarPonto(p.codigo, idioma));
 			}
-			string linha;
-			for (int i = 0; i < lista1.Count; i++)
+			string linhaCodigo;
+			for (int i = 0; i < pontos.Count; i++)
 			{
-				linha = null;
+				linhaCodigo = null;
 				// A null linhaId leaves the point without a line.
-				if (lista1[i].linhaCodigo.HasValue) linha = lista1[i].linhaCodigo.Value.ToString();
-				g.AdicionarPonto( lista1[i].codigo.ToString(), lista1[i].nome, lista1[i].ehEstacao == "S", linha, lista2[i]?.horario, lista2[i]?.observacoesEmbarque, lista2[i]?.observacoesBaldeacao, lista1[i].latitude, lista1[i].longitude);
+				if (pontos[i].linhaCodigo.HasValue) linhaCodigo = pontos[i].linhaCodigo.Value.ToString();
+				g.AdicionarPonto( pontos[i].codigo.ToString(), pontos[i].nome, pontos[i].ehEstacao == "S", linhaCodigo, pontosIdioma[i]?.horario, pontosIdioma[i]?.observacoesEmbarque, pontosIdioma[i]?.observacoesBaldeacao, pontos[i].latitude, pontos[i].longitude);
 			}
 			cmd = null;
 		}
