@@ -47,31 +47,31 @@ namespace Core
 
         public string ToShortString()
         {
-            StringBuilder horarioFunccionamento = new StringBuilder();
+            StringBuilder texto = new StringBuilder();
 
             if (DiasDaSemana.Length == 1)
-                horarioFunccionamento.Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[0]));
+                texto.Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[0]));
             else if (DiasDaSemana.Length >= 2)
             {
                 // A range whose first and second day are the same, such as "0-0", is shown as the
                 // localized twenty-four-hour text, and the hours text is not appended.
-                if ((int)DiasDaSemana[0] == (int)DiasDaSemana[1])
+                if (DiasDaSemana[0] == DiasDaSemana[1])
                 {
                     return Mensagem.TextoMensagem("vinteQuatroHoras");
                 }
                 else
                 {
-                    horarioFunccionamento.Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[0]));
+                    texto.Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[0]));
                     // Only the first two days are shown, as a range; any further days in the list
                     // are ignored.
-                    horarioFunccionamento.Append(Mensagem.TextoMensagem("horarioA")).Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[1]));
+                    texto.Append(Mensagem.TextoMensagem("horarioA")).Append(GetLocalizedAbbreviatedWeekdayName(DiasDaSemana[1]));
                 }
             }
                 
 
-            horarioFunccionamento.Append(": ").Append(HorarioFuncionamento);
+            texto.Append(": ").Append(HorarioFuncionamento);
 
-            return horarioFunccionamento.ToString();
+            return texto.ToString();
         }
 
         static string GetLocalizedAbbreviatedWeekdayName(DayOfWeek weekday)
@@ -127,19 +127,19 @@ namespace Core
             }
 
             var lista = RecuperaHorarioDaEstacao(pontoId,idioma);
-            var horarioEndereco = "";
+            var horarios = "";
             foreach (var item in lista)
             {
                 // Each line-type group starts with a blank line and its name, followed by one line
                 // per hours entry.
-                horarioEndereco = horarioEndereco + "\n" + item.RecuperarNome() + "\n";
+                horarios = horarios + "\n" + item.RecuperarNome() + "\n";
                 foreach (var horario in item.RecuperarHorario())
                 {
-                    horarioEndereco = horarioEndereco + horario.ToShortString() + "\n";
+                    horarios = horarios + horario.ToShortString() + "\n";
                 }
             }
 
-            return horarioEndereco;
+            return horarios;
         }
 
     }

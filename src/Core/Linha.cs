@@ -180,17 +180,17 @@ namespace Core
             cmd.CommandText = sql.ToString();
             cmd.Bind(nomeLinha);
 
-            List<sentidos> sen = cmd.ExecuteQuery<sentidos>();
+            List<sentidos> registros = cmd.ExecuteQuery<sentidos>();
 
             //Possui apenas um sentido
             List<string> retorno = new List<string>();
 
             // Only the first row is used, so a line that matches several rows or languages returns
             // just one pair of end stations.
-            if (sen.Count > 0)
+            if (registros.Count > 0)
             {
-                retorno.Add(sen.FirstOrDefault().primeiraEstacao);
-                retorno.Add(sen.FirstOrDefault().ultimaEstacao);
+                retorno.Add(registros.FirstOrDefault().primeiraEstacao);
+                retorno.Add(registros.FirstOrDefault().ultimaEstacao);
             }
 
             return retorno;
@@ -247,43 +247,43 @@ namespace Core
 
             cmd.CommandText = sql.ToString();
 
-            List<trj_linha> linhasId = cmd.ExecuteQuery<trj_linha>();
+            List<trj_linha> linhasBase = cmd.ExecuteQuery<trj_linha>();
 
-            List<trj_linha> linhaIdioma = new List<trj_linha>();
+            List<trj_linha> linhasIdioma = new List<trj_linha>();
 
-            foreach (trj_linha item in linhasId)
+            foreach (trj_linha item in linhasBase)
             {
                 // A line with no row in the current language gives null here; the join below
                 // leaves it out.
-                linhaIdioma.Add(RecuperarLinha(item.codigo, idioma));
+                linhasIdioma.Add(RecuperarLinha(item.codigo, idioma));
             }
 
-            List<Linha> linha = new List<Linha>();
+            List<Linha> linhas = new List<Linha>();
 
             // The join pairs each line with its language row by the id text in codigo.
-            var listaLinha = (from linhaId in linhasId
-                             join linhaIdiomaId in linhaIdioma.Where(l => l != null)
-                             on linhaId.codigo equals linhaIdiomaId.codigo
+            var listaLinha = (from linhaBase in linhasBase
+                             join linhaIdioma in linhasIdioma.Where(l => l != null)
+                             on linhaBase.codigo equals linhaIdioma.codigo
                              select new
                              {
-                                 codigo = linhaId.codigo,
-                                 nome = linhaIdiomaId.nome,
-                                 tipo = linhaId.tipo,
-                                 custoEmbarque = linhaId.custoEmbarque,
-                                 observacoesEmbarque = linhaIdiomaId.observacoesEmbarque,
-                                 observacoesBaldeacao = linhaIdiomaId.observacoesBaldeacao,
-                                 numero = linhaId.numero
+                                 codigo = linhaBase.codigo,
+                                 nome = linhaIdioma.nome,
+                                 tipo = linhaBase.tipo,
+                                 custoEmbarque = linhaBase.custoEmbarque,
+                                 observacoesEmbarque = linhaIdioma.observacoesEmbarque,
+                                 observacoesBaldeacao = linhaIdioma.observacoesBaldeacao,
+                                 numero = linhaBase.numero
                              }).ToList();
 
             foreach (var l in listaLinha)
             {
-                linha.Add(new Linha(l.codigo.ToString(), l.nome, (ELinhaTipo)l.tipo, l.custoEmbarque, l.observacoesEmbarque, l.observacoesBaldeacao, l.numero));
+                linhas.Add(new Linha(l.codigo.ToString(), l.nome, (ELinhaTipo)l.tipo, l.custoEmbarque, l.observacoesEmbarque, l.observacoesBaldeacao, l.numero));
             }
 
             cmd = null;
             sql = null;
 
-            return linha;
+            return linhas;
         }
      
         public static trj_linha RecuperarLinha(int linhaId, int idioma)

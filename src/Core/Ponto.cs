@@ -244,27 +244,27 @@ namespace Core
         {
             if (lstObservacoes != null)
             {
-                trj_observacao[] luObs = new trj_observacao[lstObservacoes.Count];
+                trj_observacao[] copias = new trj_observacao[lstObservacoes.Count];
                 for (int i = 0; i < lstObservacoes.Count; i++)
                 {
-                    luObs[i] = new trj_observacao();
-                    luObs[i].tipo = lstObservacoes[i].tipo;
-                    luObs[i].titulo = lstObservacoes[i].titulo;
-                    luObs[i].textoReduzido = lstObservacoes[i].textoReduzido;
-                    luObs[i].textoCompleto = lstObservacoes[i].textoCompleto;
-                    if (!String.IsNullOrEmpty(luObs[i].textoCompleto))
+                    copias[i] = new trj_observacao();
+                    copias[i].tipo = lstObservacoes[i].tipo;
+                    copias[i].titulo = lstObservacoes[i].titulo;
+                    copias[i].textoReduzido = lstObservacoes[i].textoReduzido;
+                    copias[i].textoCompleto = lstObservacoes[i].textoCompleto;
+                    if (!String.IsNullOrEmpty(copias[i].textoCompleto))
                     {
-                        luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$nomeEstacao}", RecuperarNomeEstacao());
+                        copias[i].textoCompleto = copias[i].textoCompleto.Replace("{$nomeEstacao}", RecuperarNomeEstacao());
                         // Bus-terminal lines of type EMTU get the "at the terminal" wording, every
                         // other line the "at the station" wording.
                         if (this.Linha != null && this.Linha.Tipo == ELinhaTipo.EMTU)
-                            luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("noTerminal"));
+                            copias[i].textoCompleto = copias[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("noTerminal"));
                         else
-                            luObs[i].textoCompleto = luObs[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("naEstacao"));
+                            copias[i].textoCompleto = copias[i].textoCompleto.Replace("{$tipoEstacao}", Core.Mensagem.TextoMensagem("naEstacao"));
                     } 
                 }
 
-                return luObs.ToList<trj_observacao>();
+                return copias.ToList<trj_observacao>();
             }
             else
                 return null;
@@ -306,10 +306,10 @@ namespace Core
 
             cmd.CommandText = sql.ToString();
 
-            List<trj_ponto> l = cmd.ExecuteQuery<trj_ponto>();
+            List<trj_ponto> registros = cmd.ExecuteQuery<trj_ponto>();
 
             // The numeric id is also used as Index, and the points have no line set.
-            var estacoes = l.Select(l1 => new Ponto(l1.codigo.ToString(), l1.nome, l1.ehEstacao == "S", l1.observacoesEmbarque, l1.observacoesBaldeacao, l1.horario, null, l1.codigo, l1.latitude, l1.longitude)).ToList();
+            var estacoes = registros.Select(registro => new Ponto(registro.codigo.ToString(), registro.nome, registro.ehEstacao == "S", registro.observacoesEmbarque, registro.observacoesBaldeacao, registro.horario, null, registro.codigo, registro.latitude, registro.longitude)).ToList();
 
             cmd = null;
             sql = null;
@@ -333,14 +333,14 @@ namespace Core
             cmd.CommandText = sql.ToString();
 
             // An unknown id returns no row, and building the Ponto from it then throws.
-            trj_ponto l = cmd.ExecuteQuery<trj_ponto>().FirstOrDefault();
+            trj_ponto registro = cmd.ExecuteQuery<trj_ponto>().FirstOrDefault();
 
-            Ponto estacoes = new Ponto(l.codigo.ToString(), l.nome, l.ehEstacao == "S", l.observacoesEmbarque, l.observacoesBaldeacao, l.horario, null, l.codigo, l.latitude, l.longitude);
+            Ponto ponto = new Ponto(registro.codigo.ToString(), registro.nome, registro.ehEstacao == "S", registro.observacoesEmbarque, registro.observacoesBaldeacao, registro.horario, null, registro.codigo, registro.latitude, registro.longitude);
 
             cmd = null;
             sql = null;
 
-            return estacoes;
+            return ponto;
         }
 
         public static trj_ponto RecuperarPonto(int idPonto, int idioma)
