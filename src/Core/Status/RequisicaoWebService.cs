@@ -120,7 +120,7 @@ namespace Core.Status
 					var doc = XElement.Load(new StringReader(xmlString));
 
 					// Expects a root element with a linhas child holding linha elements.
-					var linhas = doc.Elements("linhas").Elements("linha").Select(p => p);
+					var linhas = doc.Elements("linhas").Elements("linha");
 
 					//variáveis para identificar a última atualização do status de cada linha (alterado em set/2017)
 					string dataUltimaAtualizacaoBusca = null;
@@ -152,23 +152,23 @@ namespace Core.Status
 					}
 					catch { }
 
-					foreach (var l in linhas)
+					foreach (var linha in linhas)
 					{
 						//busca a última atualização referente à linha em questão
-						if (l.Element("tipo").Value.Trim() == "METRO")
+						if (linha.Element("tipo").Value.Trim() == StatusLinha.TIPO_METRO)
 							dataUltimaAtualizacaoBusca = atualizacao;
-						else if (l.Element("tipo").Value.Trim() == "VIAQUATRO")
+						else if (linha.Element("tipo").Value.Trim() == StatusLinha.TIPO_VIA4)
 							dataUltimaAtualizacaoBusca = atualizacaoVia4;
-						else if (l.Element("tipo").Value.Trim() == "VIAMOBILIDADE")
+						else if (linha.Element("tipo").Value.Trim() == StatusLinha.TIPO_VIA_MOBILIDADE)
 							dataUltimaAtualizacaoBusca = atualizacaoViaMob;
 
 						// Line 5 is forced to the VIAMOBILIDADE type whatever the feed says, under
 						// either spelling of its name.
-						StatusLinha statusLinha = new StatusLinha(Convert.ToInt16(l.Element("codigo").Value.Trim()),
-							l.Element("nome").Value.Trim(),
-								(l.Element("nome").Value.Trim() == "Linha 5-Lilás" || l.Element("nome").Value.Trim() == "Linha 5 - Lilás")
-								? "VIAMOBILIDADE" : l.Element("tipo").Value.Trim(),
-							l.Element("situacao").Value.Trim(), l.Element("descricao").Value.Trim(), dataUltimaAtualizacaoBusca, dataGeracao);
+						StatusLinha statusLinha = new StatusLinha(Convert.ToInt16(linha.Element("codigo").Value.Trim()),
+							linha.Element("nome").Value.Trim(),
+								(linha.Element("nome").Value.Trim() == "Linha 5-Lilás" || linha.Element("nome").Value.Trim() == "Linha 5 - Lilás")
+								? StatusLinha.TIPO_VIA_MOBILIDADE : linha.Element("tipo").Value.Trim(),
+							linha.Element("situacao").Value.Trim(), linha.Element("descricao").Value.Trim(), dataUltimaAtualizacaoBusca, dataGeracao);
 
 						// A missing child element or a bad date throws here, and the outer catch
 						// drops the whole list, so Erro reports the failure.

@@ -108,10 +108,9 @@ namespace Core.Status
 			SituacaoId = RetornoToSituacaoId(situacao);
 			SituacaoImagem = this.SituacaoIdToSituacaoImagem(SituacaoId);
             
-            int idioma = Idioma.idiomaId;
             // The feed's own description is shown only for language 1; other languages get the
             // fixed text for the status.
-            if(String.IsNullOrEmpty(descricao) || idioma != 1)
+            if(String.IsNullOrEmpty(descricao) || Idioma.idiomaId != 1)
 			    SituacaoDescricao = DescricaoStatusPadrao();
             else
                 SituacaoDescricao = descricao;
