@@ -92,10 +92,9 @@ namespace Core
             {
                 if (!Directory.Exists(caminhoPasta))
                     Directory.CreateDirectory(caminhoPasta);
-                String cmDestinoDB = caminhoArquivoDestino;
                 // OpenOrCreate does not truncate, but the file was just checked as missing, so it
                 // starts empty.
-                Stream outstream = new FileStream(cmDestinoDB, FileMode.OpenOrCreate);
+                Stream outstream = new FileStream(caminhoArquivoDestino, FileMode.OpenOrCreate);
                 byte[] buffer = new byte[1024];
                 var len = buffer.Length;
                 int n = 0;

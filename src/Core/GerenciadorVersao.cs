@@ -81,12 +81,12 @@ namespace Core
                 HttpWebRequest requisicao = WebService.CriarRequisicaoWebService(url, postDados, "POST", RetornoDadosWebService.JSON);
                 requisicao.Timeout = 20000;
 
-                HttpWebResponse Resp = (HttpWebResponse)requisicao.GetResponse();
+                HttpWebResponse resposta = (HttpWebResponse)requisicao.GetResponse();
 
                 //Resposta da internet é ok?
-                if (Resp.StatusCode == HttpStatusCode.OK)
+                if (resposta.StatusCode == HttpStatusCode.OK)
                 {
-                    JsonValue jsonDoc = JsonValue.Load(Resp.GetResponseStream());
+                    JsonValue jsonDoc = JsonValue.Load(resposta.GetResponseStream());
                     // ASP.NET asmx JSON wraps its result in "d"; a missing or non-array value
                     // throws and is swallowed below, giving false.
                     JsonArray respostaServico = (JsonArray)jsonDoc["d"];
@@ -118,13 +118,13 @@ namespace Core
                         // read again, so it holds the rows just inserted in the current language.
                         listagemVersoes = null;
                         GravarUltimaVersaoConhecida(ListagemVersoes.Last().numeroVersao);
-                        Resp.Dispose();
+                        resposta.Dispose();
                         return true;
                     }
                 }
 
-                Resp.Dispose();
-                Resp = null;
+                resposta.Dispose();
+                resposta = null;
                 requisicao = null;
             }
             catch (WebException)

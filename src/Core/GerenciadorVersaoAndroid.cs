@@ -114,10 +114,10 @@ namespace Core
         #region Métodos
         protected override void GravarUltimaVersaoConhecida(decimal versao)
         {
-            ISharedPreferencesEditor shPref = Settings.Edit();
-            shPref.PutFloat(keyUltimaVersaoConhecida, (float)versao);
+            ISharedPreferencesEditor editor = Settings.Edit();
+            editor.PutFloat(keyUltimaVersaoConhecida, (float)versao);
             // Commit writes synchronously and blocks the calling thread.
-            shPref.Commit();
+            editor.Commit();
         }
         #endregion
     }

@@ -31,7 +31,7 @@ namespace Core
                 idiomaId = 1;
             }
             // The object is created only for what its constructor does; the instance is not kept.
-            Mensagem cultura = new Mensagem();
+            new Mensagem();
         }
 
         public static String SufixoPastaHtmls()

@@ -79,8 +79,7 @@ namespace Core {
 			// throw.
 			var ponto = CommandPonto.ExecuteQuery<trj_ponto>().FirstOrDefault();
 
-			var pontoExtra = new trj_ponto();
-			pontoExtra = RecuperarPonto(pontoId, idioma);
+			var pontoExtra = RecuperarPonto(pontoId, idioma);
 
 			int estacaoId = RecuperarEstacaoPrincipal(Database.Connection, pontoId);
 			// RecuperarPonto returns null when no row exists for this language; the page then has
@@ -88,7 +87,6 @@ namespace Core {
 			string[] horariosPonto = SepararHorario(pontoExtra?.horario, idioma);
 
 			ponto.nome = CorrigirNome(ponto.nome);
-			ponto.banner = ponto.banner;
 			ponto.integracao = BuscarIntegracoes(Database.Connection, estacaoId);
 			ponto.horario05 = horariosPonto[0];
 			ponto.horario6 = horariosPonto[1];

@@ -36,14 +36,14 @@ namespace Core
             requisicao.AllowAutoRedirect = true;
 
             //Escrever o corpo da postagem
-            byte[] byteArraydados = Encoding.UTF8.GetBytes(postDados);
-            requisicao.ContentLength = byteArraydados.Length;
+            byte[] dados = Encoding.UTF8.GetBytes(postDados);
+            requisicao.ContentLength = dados.Length;
 
             // Opening the request stream sends the body now, so headers cannot change after this
             // method returns.
-            Stream Nova = requisicao.GetRequestStream();
-            Nova.Write(byteArraydados, 0, byteArraydados.Length);
-            Nova.Close();
+            Stream corpo = requisicao.GetRequestStream();
+            corpo.Write(dados, 0, dados.Length);
+            corpo.Close();
 
             return requisicao;
         }
