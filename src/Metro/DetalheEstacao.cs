@@ -121,11 +121,11 @@ namespace Metro
 
 			localWebView.ScrollBarStyle = ScrollbarStyles.OutsideOverlay;
 
-			if (Build.VERSION.Sdk == "7") {
+			if (Build.VERSION.SdkInt == BuildVersionCodes.EclairMr1) {
 				localWebView.Settings.LoadWithOverviewMode = true;
 			}
 
-			if ((int)Build.VERSION.SdkInt > 8)
+			if (Build.VERSION.SdkInt > BuildVersionCodes.Froyo)
 			{
 				localWebView.LongClickable = false;
 				// An empty handler on top of LongClickable = false stops long presses from
@@ -134,7 +134,7 @@ namespace Metro
 			}
 
 			//if Sdk is greater than and eclair
-			if ((int)Build.VERSION.SdkInt > 7)
+			if (Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1)
 			{
 				localWebView.Settings.LoadWithOverviewMode = true;
 				localWebView.Settings.UseWideViewPort = true;
@@ -145,7 +145,7 @@ namespace Metro
 			 * Android - 7 polegadas - Orientacao paisagem; 10 polegadas - Orientacao retrato
 			 * Como a imagens estao voltando menores nas orientacoes acima, ai eh mudado para WebSettings.TextSize.Smaller
 			 */
-			if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == 1.5f) {
+			if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == Utils.DENSIDADE_HDPI) {
 				localWebView.Settings.SetTextSize(Android.Webkit.WebSettings.TextSize.Smaller);
 			}
 

@@ -66,11 +66,11 @@ namespace Metro
 			
 			localWebView.ScrollBarStyle = ScrollbarStyles.OutsideOverlay;
 			
-			if ((int) Build.VERSION.SdkInt == 7) {
+			if (Build.VERSION.SdkInt == BuildVersionCodes.EclairMr1) {
 				localWebView.Settings.LoadWithOverviewMode = true;
 			}
 			
-			if ((int) Build.VERSION.SdkInt > 8) {
+			if (Build.VERSION.SdkInt > BuildVersionCodes.Froyo) {
 				localWebView.LongClickable = false;
 				// The empty handler consumes long presses on API levels above 8.
 				localWebView.LongClick += delegate(object b, Android.Views.View.LongClickEventArgs e) {
@@ -78,13 +78,13 @@ namespace Metro
 				}; 
 			}
 			
-			if ((int) Build.VERSION.SdkInt > 7) {
+			if (Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1) {
 				localWebView.Settings.LoadWithOverviewMode = true;
 				localWebView.Settings.UseWideViewPort = true;
 			}
 
 			// Tablets at density 1.5 get smaller WebView text so the station table fits.
-			if (!Utils.IsPhone() && Utils.GetDensidade(this.ApplicationContext) == 1.5f) {
+			if (!Utils.IsPhone() && Utils.GetDensidade(this.ApplicationContext) == Utils.DENSIDADE_HDPI) {
 				localWebView.Settings.SetTextSize(WebSettings.TextSize.Smaller);
 			}	
 			

@@ -156,7 +156,7 @@ namespace Metro
                               if (!Utils.IsPhone()) {
                                   // At density 1.5, tablets get tighter spacing: 16 dp padding and
                                   // 80 dp rows. Every other tablet density gets 42 dp and 100 dp.
-                                  if (Utils.GetDensidade(this.ApplicationContext) == 1.5f)
+                                  if (Utils.GetDensidade(this.ApplicationContext) == Utils.DENSIDADE_HDPI)
                                   {
                                       PADDING_TEXTO = 16;
                                       MINIMUM_HEIGHT_ROW = 80;

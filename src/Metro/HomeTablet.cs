@@ -261,7 +261,7 @@ namespace Metro
 						PADDING_ROW = 4;
 						MINIMUM_HEIGHT_ROW = 20;
 					}  else {
-						if (Utils.GetDensidade(this.ApplicationContext) == 1.5f) {
+						if (Utils.GetDensidade(this.ApplicationContext) == Utils.DENSIDADE_HDPI) {
 							PADDING_TABLE = 6;
 							FONT_SIZE = 10;
 							PADDING_TEXTO_TIPO = 4;

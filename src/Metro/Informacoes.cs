@@ -60,7 +60,7 @@ namespace Metro {
 
 			// API level above 8. The empty handler takes long clicks so the web view's own
 			// long-press behaviour does not run.
-			if((int)Build.VERSION.SdkInt > 8) {
+			if(Build.VERSION.SdkInt > BuildVersionCodes.Froyo) {
 				// contornar o bug do Honeycomb em que não desabilitava o modo de long press
 				localWebView.LongClickable = false;
 				localWebView.LongClick += delegate(object b, View.LongClickEventArgs e) {
@@ -69,13 +69,13 @@ namespace Metro {
 
 			// API level above 7. This applies overview mode and wide viewport on every newer
 			// release, so the EclairMr1 branch above only matters on that single level.
-			if((int)Build.VERSION.SdkInt > 7) {
+			if(Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1) {
 				localWebView.Settings.LoadWithOverviewMode = true;
 				localWebView.Settings.UseWideViewPort = true;
 			}
 
 			//Tablet de 7" tela large sem dpi customizado reduzir a fonte do conteúdo para caber mais na tela
-			if(!Utils.IsPhone() && Utils.GetDensidade(this.ApplicationContext) == (float)1.5) {
+			if(!Utils.IsPhone() && Utils.GetDensidade(this.ApplicationContext) == Utils.DENSIDADE_HDPI) {
 				localWebView.Settings.SetTextSize(WebSettings.TextSize.Smaller);
 			}
 			// Pages are resolved under the APK assets folder, with

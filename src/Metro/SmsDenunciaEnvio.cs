@@ -70,19 +70,19 @@ namespace Metro
 					localWebView.Settings.LoadWithOverviewMode = true;
 				}
 				// Long-press is disabled to block the WebView text selection and context menu.
-				if ((int)Build.VERSION.SdkInt > 8)
+				if (Build.VERSION.SdkInt > BuildVersionCodes.Froyo)
 				{ 
 					localWebView.LongClickable = false;
 					// The empty handler consumes the long-click event.
 					localWebView.LongClick += delegate { };
 				}
-				if ((int)Build.VERSION.SdkInt > 7)
+				if (Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1)
 				{
 					localWebView.Settings.LoadWithOverviewMode = true;
 					localWebView.Settings.UseWideViewPort = true;
 				}
 				
-				if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == 1.5)
+				if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == Utils.DENSIDADE_HDPI)
 				{
 					localWebView.Settings.SetTextSize (WebSettings.TextSize.Smaller);
 				}

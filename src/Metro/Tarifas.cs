@@ -171,18 +171,18 @@ namespace Metro
 			localWebView.SetWebViewClient(new TelefoneWebViewClient());
 			localWebView.ScrollBarStyle = ScrollbarStyles.OutsideOverlay;
 
-			if (Build.VERSION.Sdk == "7") {
+			if (Build.VERSION.SdkInt == BuildVersionCodes.EclairMr1) {
 				localWebView.Settings.LoadWithOverviewMode = true;
 			}
 			
-			if ((int)Build.VERSION.SdkInt > 8)
+			if (Build.VERSION.SdkInt > BuildVersionCodes.Froyo)
 			{
 				localWebView.LongClickable = false;
 				localWebView.LongClick += (object b, View.LongClickEventArgs e) => {};
 			}
 
 			//if Sdk is greater than and eclair
-			if ((int)Build.VERSION.SdkInt > 7)
+			if (Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1)
 			{
 				localWebView.Settings.LoadWithOverviewMode = true;
 				localWebView.Settings.UseWideViewPort = true;
@@ -193,7 +193,7 @@ namespace Metro
 			 * Android - 7 polegadas - Orientacao paisagem; 10 polegadas - Orientacao retrato
 			 * Como a imagens estao voltando menores nas orientacoes acima, ai eh mudado para WebSettings.TextSize.Smaller
 			 */
-			if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == 1.5f) {
+			if (!Utils.IsPhone() && Utils.GetDensidade(ApplicationContext) == Utils.DENSIDADE_HDPI) {
 				localWebView.Settings.SetTextSize(Android.Webkit.WebSettings.TextSize.Smaller);
 			}
 		}

@@ -269,7 +269,7 @@ namespace Metro
                 // Uses a geo: URI, which the installed maps app handles, only above SDK 7;
                 // otherwise it falls back to a web URL. The pin is placed at the same coordinates
                 // as the centre.
-                if(Utils.GoogleMapsInstalado(context) && (int)Android.OS.Build.VERSION.SdkInt > 7)
+                if(Utils.GoogleMapsInstalado(context) && Android.OS.Build.VERSION.SdkInt > BuildVersionCodes.EclairMr1)
                     geoUri = Android.Net.Uri.Parse(string.Format("geo:{0},{1}?q={2},{3}", Util.TratarLocalizacao(lat), Util.TratarLocalizacao(lon), Util.TratarLocalizacao(lat), Util.TratarLocalizacao(lon)));
                 else
                     geoUri = Android.Net.Uri.Parse(string.Format("http://maps.google.com/maps?q={0},{1}", Util.TratarLocalizacao(lat), Util.TratarLocalizacao(lon)));

@@ -36,6 +36,7 @@ namespace Android.OS
     public enum BuildVersionCodes
     {
         EclairMr1 = 7,
+        Froyo = 8,
         Honeycomb = 11,
         HoneycombMr1 = 12,
         HoneycombMr2 = 13,
@@ -49,11 +50,6 @@ namespace Android.OS
             public static BuildVersionCodes SdkInt
             {
                 get { return BuildVersionCodes.P; }
-            }
-
-            public static string Sdk
-            {
-                get { return ((int)SdkInt).ToString(); }
             }
         }
     }
