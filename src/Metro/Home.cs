@@ -187,8 +187,7 @@ namespace Metro
         private void ExibirAvisoNovaVersaoSeNecessario()
         {
             // Offline means no check, and exibirAvisoNovaVersao stays 0.
-            bool conexao = Utils.VerificarConexao((ConnectivityManager)Application.Context.GetSystemService(Application.ConnectivityService));
-            if (conexao)
+            if (Utils.VerificarConexao((ConnectivityManager)Application.Context.GetSystemService(Application.ConnectivityService)))
             {
 
                 GerenciadorVersaoAndroid gerenciadorVersaoAndroid = new GerenciadorVersaoAndroid(Application.Context);

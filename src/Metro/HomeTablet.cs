@@ -151,7 +151,7 @@ namespace Metro
 		protected void ExibirAvisoNovaVersaoSeNecessario() {
 			// With no connection the flag stays 0, so the check runs again the next time OnCreate
 			// runs, unless jaExibiuAlert is already set.
-			if (Utils.VerificarConexao((ConnectivityManager) Application.Context.GetSystemService ("connectivity"))) {
+			if (Utils.VerificarConexao((ConnectivityManager) Application.Context.GetSystemService (Context.ConnectivityService))) {
 				GerenciadorVersaoAndroid gerenciadorVersaoAndroid = new GerenciadorVersaoAndroid (Android.App.Application.Context);
 				
 				if (gerenciadorVersaoAndroid.VerificarAtualizacao ()) {
@@ -213,7 +213,7 @@ namespace Metro
 
 		protected void CarregarDiretoDoMetro() {
 			// Runs on a pool thread. Every change to a view is posted with RunOnUiThread.
-			if (Utils.VerificarConexao((ConnectivityManager) GetSystemService ("connectivity"))) {
+			if (Utils.VerificarConexao((ConnectivityManager) GetSystemService (Context.ConnectivityService))) {
 				RequisicaoStatusLinhas = new RequisicaoWebService();
 				// CarregouDiretoDoMetro is called when the request completes, whether or not it
 				// failed, so the handler checks Erro itself.

@@ -133,9 +133,7 @@ namespace Metro
         public static bool GetSharedPreferences(Context context, string sharedPreferences, string key)
         {
             ISharedPreferences prefs = context.GetSharedPreferences(sharedPreferences, FileCreationMode.Private);
-            bool status = prefs.GetBoolean(key, false);
-
-            return status;
+            return prefs.GetBoolean(key, false);
         }
 
         public static void PutSharedPreferences(Context context, string sharedPreferences, string key, bool value)
@@ -151,9 +149,7 @@ namespace Metro
         {
             ISharedPreferences prefs = context.GetSharedPreferences(sharedPreferences, FileCreationMode.Private);
             // A missing key reads as null.
-            string status = prefs.GetString(key, null);
-
-            return status;
+            return prefs.GetString(key, null);
         }
 
         public static void PutSharedPreferencesString(Context context, string sharedPreferences, string key, string value)
@@ -171,9 +167,7 @@ namespace Metro
         public static int DPToPixels(Context context, int dp)
         {
             float densidade = context.Resources.DisplayMetrics.Density;
-            int pixel = (int)(dp * densidade + 0.5f);
-
-            return pixel;
+            return (int)(dp * densidade + 0.5f);
         }
 
         /// <summary>
@@ -212,8 +206,7 @@ namespace Metro
 
         public static float GetDensidade(Context context)
         {
-            float densidade = context.Resources.DisplayMetrics.Density;
-            return densidade;
+            return context.Resources.DisplayMetrics.Density;
         }
 
         public static bool IsPhone()
