@@ -2,7 +2,6 @@ namespace Metro
 {
     using Android.App;
     using Android.Content;
-    using T = Android.Content.DialogClickEventArgs;
     /// <summary>
     /// Builds and shows an AlertDialog with optional negative and positive buttons. Each button can
     /// open an Intent, finish the activity, or just close.

@@ -63,7 +63,7 @@ namespace Metro
 
             foreach (var item in listagem) 
             {
-                TableRow tablerow = new TableRow(this);
+                TableRow trNumeroVersao = new TableRow(this);
 
                 TextView txtNumeroVersao = new TextView(this);
                 txtNumeroVersao.SetTextColor(Android.Graphics.Color.White);
@@ -78,14 +78,14 @@ namespace Metro
                 txtNumeroVersao.Text = GetText(Resource.String.versao) + item.numeroVersao.ToString("0.00",CultureInfo.InvariantCulture) + ":";
                 txtNumeroVersao.SetPadding(0, Utils.DPToPixels(this.ApplicationContext, 5), 0, Utils.DPToPixels(this.ApplicationContext, 5) );
 
-                tablerow.SetMinimumHeight(Utils.DPToPixels(this.ApplicationContext, 20));
+                trNumeroVersao.SetMinimumHeight(Utils.DPToPixels(this.ApplicationContext, 20));
                 
-                tablerow.SetVerticalGravity(GravityFlags.CenterVertical);
-                tablerow.AddView(txtNumeroVersao);
+                trNumeroVersao.SetVerticalGravity(GravityFlags.CenterVertical);
+                trNumeroVersao.AddView(txtNumeroVersao);
 
-                listaAtualizacoes.AddView(tablerow);
+                listaAtualizacoes.AddView(trNumeroVersao);
 
-                TableRow tr2 = new TableRow(this);
+                TableRow trAtualizacao = new TableRow(this);
 
                 TextView txtAtualizacao = new TextView(this);
                 txtAtualizacao.SetTextColor(Android.Graphics.Color.White);
@@ -98,10 +98,10 @@ namespace Metro
                 txtAtualizacao.Text = item.descricaoAlteracao;
                 txtAtualizacao.SetPadding(0, Utils.DPToPixels(this.ApplicationContext, 10), 0, Utils.DPToPixels(this.ApplicationContext, 10)); 
                 
-                tr2.SetMinimumHeight(Utils.DPToPixels(this.ApplicationContext, 50));
-                tr2.SetVerticalGravity(GravityFlags.CenterVertical);
-                tr2.AddView(txtAtualizacao);
-                listaAtualizacoes.AddView(tr2);
+                trAtualizacao.SetMinimumHeight(Utils.DPToPixels(this.ApplicationContext, 50));
+                trAtualizacao.SetVerticalGravity(GravityFlags.CenterVertical);
+                trAtualizacao.AddView(txtAtualizacao);
+                listaAtualizacoes.AddView(trAtualizacao);
             }
 
             botaoVoltar.Click += btnVoltar_Click;

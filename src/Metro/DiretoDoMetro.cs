@@ -71,21 +71,21 @@ namespace Metro
                         // This method runs on a thread-pool thread, which blocks here until the
                         // user answers the consent dialog on the UI thread. Calling it on the UI
                         // thread would deadlock, because the dialog could never be shown.
-                        var remoteCommandDoneEvent = new AutoResetEvent(false);
+                        var respostaRecebida = new AutoResetEvent(false);
 
                         RunOnUiThread(() =>
                         {
-                            AlertConcordarConsumoDados((returnValue) =>
+                            AlertConcordarConsumoDados((concordou) =>
                             {
-                                this.concordouConsumo = returnValue;
-                                remoteCommandDoneEvent.Set();
+                                this.concordouConsumo = concordou;
+                                respostaRecebida.Set();
                             });
                         });
 
                         // Set is called in both dialog callbacks, so this wait ends whichever
                         // button is pressed. The Set/WaitOne pair also makes the concordouConsumo
                         // value written on the UI thread visible to this thread.
-                        remoteCommandDoneEvent.WaitOne();
+                        respostaRecebida.WaitOne();
 
                         // When the user declines, no request is made. The negative button has
                         // already dismissed the progress dialog and opened Home.
@@ -239,7 +239,7 @@ namespace Metro
                                   // Only non-METRO records get their own source/time header and
                                   // extra separator lines. METRO rows share the single header
                                   // added above the loop.
-                                  if (registro.Tipo == "METRO") {
+                                  if (registro.Tipo == StatusLinha.TIPO_METRO) {
                                       
 
                                       TableRow registroMetro = new TableRow(this);
@@ -298,60 +298,60 @@ namespace Metro
                                       };
 
                                   }
-                                  else if (registro.Tipo == "VIAMOBILIDADE")
+                                  else if (registro.Tipo == StatusLinha.TIPO_VIA_MOBILIDADE)
                                   {
-                                      TextView metrop = new TextView(this);
+                                      TextView fonteData = new TextView(this);
                                       View horizontalline2 = new View(this);
-                                      TableRow registroCPTM = new TableRow(this);
+                                      TableRow registroViaMobilidade = new TableRow(this);
                                       View horizontalline3 = new View(this);
 
-                                      metrop.Text = registro.FonteEDataAtualizacao;
-                                      metrop.SetTextColor(Color.White);
-                                      metrop.SetTextSize(Android.Util.ComplexUnitType.Sp, 16f);
+                                      fonteData.Text = registro.FonteEDataAtualizacao;
+                                      fonteData.SetTextColor(Color.White);
+                                      fonteData.SetTextSize(Android.Util.ComplexUnitType.Sp, 16f);
                                       if (!Utils.IsPhone())
                                       {
-                                          metrop.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, Utils.DPToPixels(ApplicationContext, PADDING_TEXTO));
-                                          registroCPTM.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, MINIMUM_HEIGHT_ROW));
-                                          registroCPTM.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, 
+                                          fonteData.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, Utils.DPToPixels(ApplicationContext, PADDING_TEXTO));
+                                          registroViaMobilidade.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, MINIMUM_HEIGHT_ROW));
+                                          registroViaMobilidade.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, 
                                                                   Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0);
                                       }
                                       else {
-                                          metrop.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, Utils.DPToPixels(ApplicationContext, 7));
-                                          registroCPTM.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, 50));
-                                          registroCPTM.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, 
+                                          fonteData.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, Utils.DPToPixels(ApplicationContext, 7));
+                                          registroViaMobilidade.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, 50));
+                                          registroViaMobilidade.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, 
                                                                   Utils.DPToPixels(ApplicationContext, 7));
                                       }
-                                      tableLayout.AddView(metrop);
+                                      tableLayout.AddView(fonteData);
 
                                       horizontalline2.SetBackgroundResource(Resource.Color.White);
 
                                       tableLayout.AddView(horizontalline2, lParams);
 
-                                      registroCPTM.Id = registro.Codigo;
+                                      registroViaMobilidade.Id = registro.Codigo;
                                       if (!Utils.IsSmall())
                                       {
                                           table_image.SetImageResource(Resource.Drawable.icons_health_status_3_trem);
-                                          registroCPTM.AddView(table_image, lParamsLeft);
+                                          registroViaMobilidade.AddView(table_image, lParamsLeft);
                                       }
 
                                       table_nome.Text = registro.Nome;
-                                      registroCPTM.AddView(table_nome, lParamsLeft);
+                                      registroViaMobilidade.AddView(table_nome, lParamsLeft);
 
                                       int drawableResourceId = this.Resources.GetIdentifier(registro.SituacaoImagem, "drawable", this.ApplicationInfo.PackageName);
 
                                       table_sitImg.SetImageResource(drawableResourceId);
-                                      registroCPTM.AddView(table_sitImg, lParamsRight);
+                                      registroViaMobilidade.AddView(table_sitImg, lParamsRight);
 
                                       table_Situacao.Text = registro.SituacaoNome;
-                                      registroCPTM.AddView(table_Situacao, lParamsLeft);
+                                      registroViaMobilidade.AddView(table_Situacao, lParamsLeft);
 
-                                      tableLayout.AddView(registroCPTM, new TableLayout.LayoutParams(
+                                      tableLayout.AddView(registroViaMobilidade, new TableLayout.LayoutParams(
                                           TableLayout.LayoutParams.MatchParent, TableLayout.LayoutParams.WrapContent));
 
                                       horizontalline3.SetBackgroundResource(Resource.Color.White);
 
                                       tableLayout.AddView(horizontalline3, lParams);
-                                      registroCPTM.Click += delegate
+                                      registroViaMobilidade.Click += delegate
                                       {
                                           // The handler captures this iteration's record directly
                                           // instead of looking it up by Id. Each foreach iteration
@@ -365,29 +365,29 @@ namespace Metro
                                   }
                                   else
                                   {
-                                      TextView metrop = new TextView(this);
+                                      TextView fonteData = new TextView(this);
                                       View horizontalline2 = new View(this);
                                       TableRow registroCPTM = new TableRow(this);
                                       View horizontalline3 = new View(this);
 
-                                      metrop.Text = registro.FonteEDataAtualizacao;
-                                      metrop.SetTextColor(Color.White);
-                                      metrop.SetTextSize(Android.Util.ComplexUnitType.Sp, 16f);
+                                      fonteData.Text = registro.FonteEDataAtualizacao;
+                                      fonteData.SetTextColor(Color.White);
+                                      fonteData.SetTextSize(Android.Util.ComplexUnitType.Sp, 16f);
                                       if (!Utils.IsPhone())
                                       {
-                                          metrop.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, Utils.DPToPixels(ApplicationContext, PADDING_TEXTO));
+                                          fonteData.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, Utils.DPToPixels(ApplicationContext, PADDING_TEXTO));
                                           registroCPTM.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, MINIMUM_HEIGHT_ROW));
                                           registroCPTM.SetPadding(Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0, 
                                                                   Utils.DPToPixels(ApplicationContext, PADDING_TEXTO), 0);
                                       }
                                       else
                                       {
-                                          metrop.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, Utils.DPToPixels(ApplicationContext, 7));
+                                          fonteData.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, Utils.DPToPixels(ApplicationContext, 7));
                                           registroCPTM.SetMinimumHeight(Utils.DPToPixels(ApplicationContext, 50));
                                           registroCPTM.SetPadding(0, Utils.DPToPixels(ApplicationContext, 7), 0, 
                                                                   Utils.DPToPixels(ApplicationContext, 7));
                                       }
-                                      tableLayout.AddView(metrop);
+                                      tableLayout.AddView(fonteData);
 
                                       horizontalline2.SetBackgroundResource(Resource.Color.White);
 

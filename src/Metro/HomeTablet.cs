@@ -329,7 +329,7 @@ namespace Metro
 						// pushing the row wider.
 						txtSituacao.SetMaxWidth (Utils.DPToPixels (this.ApplicationContext, 100));
 						
-						if (registro.Tipo == "METRO") {
+						if (registro.Tipo == StatusLinha.TIPO_METRO) {
 							TableRow row = new TableRow(this);
 							// The row id carries the line code so the click handler can turn it
 							// back into a list position.
@@ -366,7 +366,7 @@ namespace Metro
 									AlertDialogCustom.ExibirAlertDialog (this, lstMetro[0].FonteEDataAtualizacao, lstMetro[i].SituacaoDescricao, null, GetText(Resource.String.btnOK), false, false, null, null);
 								}
 							};
-						} else if (registro.Tipo == "VIAMOBILIDADE") {
+						} else if (registro.Tipo == StatusLinha.TIPO_VIA_MOBILIDADE) {
 							// Each non-subway entry gets its own source/update-time label, because
 							// its data can come from a different source than the header.
 							TextView txtFonteDataViaMobilidade = new TextView (this);

@@ -118,17 +118,17 @@ namespace Metro
 					// once; tablets skip it.
 					if (!Utils.GetSharedPreferences (Android.App.Application.Context, "AvisoConsumoDados_tarifas", "consumoDados_tarifas"))
 					{   
-						AutoResetEvent remoteCommandDoneEvent = new AutoResetEvent(false); 
+						AutoResetEvent respostaRecebida = new AutoResetEvent(false); 
 						RunOnUiThread (() => {
-							AlertConcordarConsumoDados((returnValue) =>
+							AlertConcordarConsumoDados((concordou) =>
 							                           {
-								concordouConsumo = returnValue;
-								remoteCommandDoneEvent.Set();                                                           
+								concordouConsumo = concordou;
+								respostaRecebida.Set();                                                           
 							});
 						});
 
 						// wait for the alert dialog to be dismissed before returning;
-						remoteCommandDoneEvent.WaitOne();
+						respostaRecebida.WaitOne();
 
 						// If the user refused, nothing loads here; the negative button already
 						// opens Informacoes.
