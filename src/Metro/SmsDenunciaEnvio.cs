@@ -100,7 +100,7 @@ namespace Metro
 
 				// The form reads the lines and occurrences from Database.Connection.
 				Utils.CarregarBanco (ApplicationContext);
-				formulario = new Formulario ((Core.SmsDenuncia.Formulario.idioma)((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En));
+				formulario = new Formulario ((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En);
 
 
 				foreach (Formulario.Campo campo in formulario.Campos)
@@ -160,14 +160,14 @@ namespace Metro
 				StackFrame frame = trace.GetFrame(0);
 				int line = frame.GetFileLineNumber();
 
-				StackTrace trace2 = new StackTrace(ex.GetBaseException(), true);
-				StackFrame frame2 = trace2.GetFrame(0);
-				int line2 = frame2.GetFileLineNumber();
+				StackTrace traceBase = new StackTrace(ex.GetBaseException(), true);
+				StackFrame frameBase = traceBase.GetFrame(0);
+				int lineBase = frameBase.GetFileLineNumber();
 				
 				string erro = "Exception: " + ex.Message + "\r\n";
 				erro += "Source: " + frame.GetFileName () + ", line " + line.ToString () + "\r\n";			
 				erro += "Base exception: " + ex.GetBaseException().Message + "\r\n";
-				erro += "Source: " + frame2.GetFileName() + ", line: " + line2.ToString () + "\r\n";
+				erro += "Source: " + frameBase.GetFileName() + ", line: " + lineBase.ToString () + "\r\n";
 
 				Intent intent = new Intent (ApplicationContext, typeof(SmsDenuncia));
 				intent.AddFlags (ActivityFlags.NewTask);
@@ -205,44 +205,44 @@ namespace Metro
             // would return null.
             if (!Utils.IsPhone())
             {
-                ImageButton btnPontosVenda = FindViewById<ImageButton>(Resource.Id.btn_Mais);
-                ImageButton btnMetroConecta = FindViewById<ImageButton>(Resource.Id.btn_MetroConecta);
-                ImageButton btnLinhas = FindViewById<ImageButton>(Resource.Id.btn_Linhas);
-                ImageButton btnDiretoMetro = FindViewById<ImageButton>(Resource.Id.btn_DiretoMetro);
-                ImageButton btnPonto = FindViewById<ImageButton>(Resource.Id.btn_ParaOndeVoceVai);
-                ImageButton btnGif = FindViewById<ImageButton>(Resource.Id.btn_iMobilitySmartphoneMaisMetro);
+                ImageButton ibParaOndeVoceVai = FindViewById<ImageButton>(Resource.Id.btn_Mais);
+                ImageButton ibMapaRede = FindViewById<ImageButton>(Resource.Id.btn_MetroConecta);
+                ImageButton ibLinhas = FindViewById<ImageButton>(Resource.Id.btn_Linhas);
+                ImageButton ibDiretoDoMetro = FindViewById<ImageButton>(Resource.Id.btn_DiretoMetro);
+                ImageButton ibInformacoes = FindViewById<ImageButton>(Resource.Id.btn_ParaOndeVoceVai);
+                ImageButton ibMetroConecta = FindViewById<ImageButton>(Resource.Id.btn_iMobilitySmartphoneMaisMetro);
 
-                btnPonto.Pressed = true;
-                btnPonto.Focusable = true;
+                ibInformacoes.Pressed = true;
+                ibInformacoes.Focusable = true;
                 if (abasLigadas) return;
                 abasLigadas = true;
 
-                btnPontosVenda.Click += delegate
+                ibParaOndeVoceVai.Click += delegate
                 {
                     StartActivity(typeof(ParaOndeVoceVai));
                 };
 
-                btnMetroConecta.Click += delegate
+                ibMapaRede.Click += delegate
                 {
                     StartActivity(typeof(MapaRede));
                 };
 
-                btnLinhas.Click += delegate
+                ibLinhas.Click += delegate
                 {
                     this.StartActivity(typeof(Linhas));
                 };
 
-                btnDiretoMetro.Click += delegate
+                ibDiretoDoMetro.Click += delegate
                 {
                     StartActivity(typeof(DiretoDoMetro));
                 };
 
-                btnPonto.Click += delegate
+                ibInformacoes.Click += delegate
                 {
                     StartActivity(typeof(Informacoes));
                 };
 
-                btnGif.Click += delegate
+                ibMetroConecta.Click += delegate
                 {
                     MetroConecta.CarregaMetroConecta(this);
                 };
@@ -251,13 +251,13 @@ namespace Metro
 
 		class SmsDenunciaWebViewClient : WebViewClient
 		{
-			public override bool ShouldOverrideUrlLoading (WebView view, string _url)
+			public override bool ShouldOverrideUrlLoading (WebView view, string encodedUrl)
 			{
 				// WebView navigations are used as messages from the page: the URL fragment carries
 				// the command, and every branch returns true, so the WebView itself never
 				// navigates.
-				if (_url.IndexOf ("open://#actionstring") > -1) {
-					string url = HttpUtility.UrlDecode(_url);
+				if (encodedUrl.IndexOf ("open://#actionstring") > -1) {
+					string url = HttpUtility.UrlDecode(encodedUrl);
 					// Everything after "#fieldsstring" is the current form state; it must be the
 					// last segment of the URL, because the substring runs to the end.
 					string fields = url.Substring (url.IndexOf ("#fieldsstring")).Replace ("#fieldsstring", string.Empty);
@@ -307,25 +307,25 @@ namespace Metro
 						// show step, so targets stay hidden until both cmbOcorrencia and cmbLocal
 						// are chosen.
 						if (dependence_ids.Count > 0) {
-							foreach (string dependence_id in dependence_ids) {	
-								string dependence_dependence_id = dependence_id.Split (new string[]{"^^^"}, StringSplitOptions.None) [0];
-								string dependence_dependence_value = dependence_id.Split (new string[]{"^^^"}, StringSplitOptions.None) [1];
-								WebForm.WebField itemEv = webForm.GetFields ().Find (o => o.Id == dependence_dependence_id);
+							foreach (string dependence in dependence_ids) {	
+								string dependence_id = dependence.Split (new string[]{"^^^"}, StringSplitOptions.None) [0];
+								string dependence_value = dependence.Split (new string[]{"^^^"}, StringSplitOptions.None) [1];
+								WebForm.WebField dependence_field = webForm.GetFields ().Find (o => o.Id == dependence_id);
 
 								// locator_value always ends up holding the cmbLocal selection,
 								// whichever of the two paired combos fired the event; the label
 								// choice below reads it.
-								if (dependence_dependence_id == "cmbOcorrencia" && sender_id == "cmbLocal") {
+								if (dependence_id == "cmbOcorrencia" && sender_id == "cmbLocal") {
 									locator_value = sender_value;
 								}
 
-								if (dependence_dependence_id == "cmbLocal" && sender_id == "cmbOcorrencia") {
-									locator_value = dependence_dependence_value;
+								if (dependence_id == "cmbLocal" && sender_id == "cmbOcorrencia") {
+									locator_value = dependence_value;
 								}
 
-								// A dependency id that matches no field gives a null itemEv, and
+								// A dependency id that matches no field gives a null dependence_field, and
 								// this comparison then throws.
-								if (itemEv.InitialValue == dependence_dependence_value)
+								if (dependence_field.InitialValue == dependence_value)
 								{
 									showHide = false;
 								}
@@ -459,12 +459,12 @@ namespace Metro
 
 					return true;
 				}
-				else if (_url.IndexOf ("#sendfields") > -1){
-					string url = HttpUtility.UrlDecode(_url);
+				else if (encodedUrl.IndexOf ("#sendfields") > -1){
+					string url = HttpUtility.UrlDecode(encodedUrl);
 					string fields = url.Substring (url.IndexOf ("#fieldsstring")).Replace ("#fieldsstring", string.Empty);
 					// GenerateSmsString reports validation failures as text prefixed with "erro#"
 					// and returns the message body otherwise.
-					string msg = formulario.GenerateSmsString (fields, (Core.SmsDenuncia.Formulario.idioma)((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En));
+					string msg = formulario.GenerateSmsString (fields, (Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En);
 
 					if (msg.StartsWith ("erro#")) {
 						// The error text is put inside a JavaScript string literal without
@@ -477,20 +477,20 @@ namespace Metro
                         webForm.AddScript ("alerta = \"\";");
 						// Valid input goes to a confirmation page first; sending happens only
 						// after "#smsalerta" and then "#smssend".
-						localWebView.LoadDataWithBaseURL (baseUrl, webForm.GetConfirmationHtml (formulario.GenerateHtmlList (fields, (Core.SmsDenuncia.Formulario.idioma)((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En)), 
+						localWebView.LoadDataWithBaseURL (baseUrl, webForm.GetConfirmationHtml (formulario.GenerateHtmlList (fields, (Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En), 
 							(Core.Idioma.idiomaId == 1)?"Cancelar":"Cancel", (Core.Idioma.idiomaId == 1)?"Enviar":"Send", fields), "text/html", "UTF-8", "");
 					}
 					return true;
 				}
-				else if (_url.IndexOf ("#cancel") > -1) {
+				else if (encodedUrl.IndexOf ("#cancel") > -1) {
 					Intent intent = new Intent (context, typeof(SmsDenuncia));
 					intent.AddFlags (ActivityFlags.NewTask);
 					context.StartActivity (intent);
 					((Activity)view.Context).Finish ();
 					return true;
 				}
-				else if (_url.IndexOf ("#smscancel") > -1) {
-					string url = HttpUtility.UrlDecode(_url);
+				else if (encodedUrl.IndexOf ("#smscancel") > -1) {
+					string url = HttpUtility.UrlDecode(encodedUrl);
 					string fields = url.Substring (url.IndexOf ("#fieldsstring")).Replace ("#fieldsstring", string.Empty);
 
 					// Cancelling the confirmation returns to the filled form instead of the menu,
@@ -500,30 +500,30 @@ namespace Metro
 
 					return true;
 				}
-				else if (_url.IndexOf ("#smsalerta") > -1) {
-					string url = HttpUtility.UrlDecode(_url);
+				else if (encodedUrl.IndexOf ("#smsalerta") > -1) {
+					string url = HttpUtility.UrlDecode(encodedUrl);
 					string fields = url.Substring (url.IndexOf ("#fieldsstring")).Replace ("#fieldsstring", string.Empty);
 					
 					webForm.ReloadFields (fields);
 					// The charge warning is shown before any SMS intent is fired, because the
 					// message is billed by the carrier.
-					string alerta = "O envio do SMS não é gratuito e pode ser tarifado por sua operadora de telefonia celular de acordo com o seu plano contratado. Deseja continuar?";
-					string alerta2 = "The SMS sending isn't free and can be tariffed by your cell phone operator according to your contract plan. Do you want to continue?";
+					string alertaPt = "O envio do SMS não é gratuito e pode ser tarifado por sua operadora de telefonia celular de acordo com o seu plano contratado. Deseja continuar?";
+					string alertaEn = "The SMS sending isn't free and can be tariffed by your cell phone operator according to your contract plan. Do you want to continue?";
 					localWebView.LoadDataWithBaseURL (baseUrl, webForm.GetAlertaHtml (
 						(Core.Idioma.idiomaId == 1)?"ATENÇÃO":"ATTENTION",
-						(Core.Idioma.idiomaId == 1)?alerta:alerta2,
+						(Core.Idioma.idiomaId == 1)?alertaPt:alertaEn,
 						(Core.Idioma.idiomaId == 1)?"Cancelar":"Cancel",
 						(Core.Idioma.idiomaId == 1)?"Continuar":"Continue",
 						fields), "text/html", "UTF-8", "");
 
 					return true;
 				}
-				else if (_url.IndexOf ("#smssend") > -1) {
-					string url = HttpUtility.UrlDecode(_url);
+				else if (encodedUrl.IndexOf ("#smssend") > -1) {
+					string url = HttpUtility.UrlDecode(encodedUrl);
 					string fields = url.Substring (url.IndexOf ("#fieldsstring")).Replace ("#fieldsstring", string.Empty);
 					// The message is rebuilt from the fields string rather than reused from the
 					// confirmation step, so it reflects exactly what was echoed back.
-					string msg = formulario.GenerateSmsString (fields, (Core.SmsDenuncia.Formulario.idioma)((Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En));
+					string msg = formulario.GenerateSmsString (fields, (Core.Idioma.idiomaId == 1)?Formulario.idioma.Pt:Formulario.idioma.En);
 
 					// The app returns to SmsDenuncia first, so closing the messaging app lands
 					// there and not on the form.
