@@ -120,7 +120,7 @@ namespace Metro {
 			///primeiro verificar se é tablet, e mostrar os botões, isso porque não tem como alterar o layout para versões tablets pelo layout relativo
 			if(Utils.IsPhone() == false)
 			{
-				ImageButton p_ficaDica = this.FindViewById<ImageButton>(Resource.Id.tabPonto);
+				ImageButton p_paraOndeVoceVai = this.FindViewById<ImageButton>(Resource.Id.tabPonto);
 				ImageButton p_mapaRede = this.FindViewById<ImageButton>(Resource.Id.tabMapa);
 				ImageButton p_linhas = this.FindViewById<ImageButton>(Resource.Id.tabLinhas);
 				ImageButton p_diretoDoMetro = this.FindViewById<ImageButton>(Resource.Id.tabDireto);
@@ -135,7 +135,7 @@ namespace Metro {
 				if(abasLigadas) return;
 				abasLigadas = true;
 
-				p_ficaDica.Click += delegate(object b, EventArgs e) {
+				p_paraOndeVoceVai.Click += delegate(object b, EventArgs e) {
 					StartActivity(typeof(ParaOndeVoceVai));
 				};
 				p_mapaRede.Click += delegate(object b, EventArgs e) {

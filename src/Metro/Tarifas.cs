@@ -28,7 +28,7 @@ namespace Metro
 		public bool concordouConsumo = false;
 		private const string CAMINHO = "informacoes";
 		
-		private class TelefoneWebViewClient : WebViewClient
+		private class SobreWebViewClient : WebViewClient
 		{
 			public override bool ShouldOverrideUrlLoading(WebView view, IWebResourceRequest request)
 			{
@@ -168,7 +168,7 @@ namespace Metro
 			//Habilita o javascript e coloca a Chromium como Client
 			localWebView.Settings.JavaScriptEnabled = true;
 			localWebView.SetWebChromeClient(new WebChromeClient());
-			localWebView.SetWebViewClient(new TelefoneWebViewClient());
+			localWebView.SetWebViewClient(new SobreWebViewClient());
 			localWebView.ScrollBarStyle = ScrollbarStyles.OutsideOverlay;
 
 			if (Build.VERSION.SdkInt == BuildVersionCodes.EclairMr1) {

@@ -53,9 +53,9 @@ namespace Metro
             ImageView imgEmpresaDestino = FindViewById<ImageView>(Resource.Id.imgEmpresaDestino);
             Button btnItemTrajeto = null;
 
-            TableRow.LayoutParams paramsImage = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
-            paramsImage.Weight = 1f;
-            paramsImage.Gravity = GravityFlags.CenterVertical;
+            TableRow.LayoutParams paramsTexto = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            paramsTexto.Weight = 1f;
+            paramsTexto.Gravity = GravityFlags.CenterVertical;
 
             TableRow.LayoutParams paramsImageFixed = new TableRow.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
             paramsImageFixed.Weight = 0f;
@@ -108,15 +108,15 @@ namespace Metro
                 textView.Text = trajetoPasso.Texto;
                 if (Utils.IsPhone())
                 {
-                    textView.SetTextSize(ComplexUnitType.Sp, 14f);
+                    textView.SetTextSize(ComplexUnitType.Sp, Utils.FONT_SIZE_SMALL);
                 }
                 else
                 {
-                    textView.SetTextSize(ComplexUnitType.Sp, 16f);
+                    textView.SetTextSize(ComplexUnitType.Sp, Utils.FONT_SIZE_MEDIUM);
                 }
                 textView.SetPadding(0, Utils.DPToPixels(this.ApplicationContext, 5), 0, Utils.DPToPixels(this.ApplicationContext, 5));
                 textView.SetTextColor(Color.White);
-                tableRow.AddView(textView, paramsImage);
+                tableRow.AddView(textView, paramsTexto);
 
                 tblPasso.AddView(tableRow, new TableLayout.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent));
 
@@ -147,11 +147,11 @@ namespace Metro
                         btnItemTrajeto.SetTextColor(Color.White);
                         if (Utils.IsPhone())
                         {
-                            btnItemTrajeto.SetTextSize(ComplexUnitType.Sp, 14f);
+                            btnItemTrajeto.SetTextSize(ComplexUnitType.Sp, Utils.FONT_SIZE_SMALL);
                         }
                         else
                         {
-                            btnItemTrajeto.SetTextSize(ComplexUnitType.Sp, 16f);
+                            btnItemTrajeto.SetTextSize(ComplexUnitType.Sp, Utils.FONT_SIZE_MEDIUM);
                         }
                         btnItemTrajeto.SetTypeface(null, Android.Graphics.TypefaceStyle.Normal);
                         btnItemTrajeto.Gravity = GravityFlags.CenterVertical | GravityFlags.Left;
