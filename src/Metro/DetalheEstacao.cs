@@ -101,10 +101,10 @@ namespace Metro
 
       // The database must be loaded before DetalharPonto is called on the next line.
       Utils.CarregarBanco(ApplicationContext);
-			String JSON = JSONHelper.PontoToJSON(LinhaEstacoes.DetalharPonto(pontoId));
+			String json = JSONHelper.PontoToJSON(LinhaEstacoes.DetalharPonto(pontoId));
 			// The station JSON is stored before the page loads so the HTML can fetch it through
 			// the JSCS bridge added below.
-			JSONHelper.SetJson(JSON);
+			JSONHelper.SetJson(json);
 
 			localWebView = FindViewById<WebView>(Resource.Id.webView1);
 			// A transparent colour is set first so the drawable background set next shows through

@@ -161,12 +161,12 @@ namespace Metro
 				if (url.Contains ("pontoId")) {
 					// The station id is everything after the last "pontoId=", so it must be a
 					// plain integer with nothing following it, or Convert.ToInt32 throws.
-					string[] params1 = Regex.Split (url, "pontoId=");
+					string[] partes = Regex.Split (url, "pontoId=");
 					
 					// NewTask is required because the activity is started from the application
 					// context, not from an activity.
 					Intent intent = new Intent (context, typeof(DetalheEstacao)).AddFlags (ActivityFlags.NewTask);
-					intent.PutExtra ("pontoId", Convert.ToInt32(params1[params1.Length - 1]));
+					intent.PutExtra ("pontoId", Convert.ToInt32(partes[partes.Length - 1]));
 					// The line id is passed on with the station, so the station screen knows which
 					// line it was opened from.
 					intent.PutExtra ("linhaId", linhaId);
@@ -188,10 +188,10 @@ namespace Metro
 			public override bool ShouldOverrideUrlLoading (WebView view, string url)
 			{
 				if (url.Contains ("pontoId")) {
-					string[] params1 = Regex.Split (url, "pontoId=");
+					string[] partes = Regex.Split (url, "pontoId=");
 					
 					Intent intent = new Intent (context, typeof(DetalheEstacao)).AddFlags (ActivityFlags.NewTask);
-					intent.PutExtra ("pontoId", Convert.ToInt32(params1[params1.Length - 1]));
+					intent.PutExtra ("pontoId", Convert.ToInt32(partes[partes.Length - 1]));
 					intent.PutExtra ("linhaId", linhaId);
 					context.StartActivity (intent);
 					return true;

@@ -83,11 +83,11 @@ namespace Metro
             // Any other tipo leaves estacoes null and the loop below throws.
             if (tipo == PARA_ONDE_VOCE_VAI)
             {
-                estacoes = (Core.Ponto.ConsultarEstacoes()).OrderBy(nome => nome.NomeSemAcento).ToList();
+                estacoes = (Core.Ponto.ConsultarEstacoes()).OrderBy(ponto => ponto.NomeSemAcento).ToList();
             }
             else if (tipo == LINHAS_ESTACAO)
             {
-                estacoes = Core.Ponto.ConsultarEstacoes(ELinhaTipo.Metro).OrderBy(nome => nome.NomeSemAcento).ToList();
+                estacoes = Core.Ponto.ConsultarEstacoes(ELinhaTipo.Metro).OrderBy(ponto => ponto.NomeSemAcento).ToList();
             }
             
             this.lstEstacoes = new List<Estacao>();

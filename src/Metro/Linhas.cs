@@ -32,8 +32,8 @@ namespace Metro {
 				Window.SetFlags(WindowManagerFlags.HardwareAccelerated, WindowManagerFlags.HardwareAccelerated);
 			}
 			
-			//home
-			ImageButton b = this.FindViewById<ImageButton>(Resource.Id.header);
+			//linhas
+			ImageButton bLinhas = this.FindViewById<ImageButton>(Resource.Id.header);
 			//estações
 			ImageButton bEstacoes = this.FindViewById<ImageButton>(Resource.Id.font);
 
@@ -42,8 +42,7 @@ namespace Metro {
 			bEstacoes.Focusable = true;
 
 			var listview = FindViewById<ListView>(Resource.Id.listviewLinhas);
-			// LinhasAdapter is given this activity and a true flag. Its meaning is defined in the
-			// adapter.
+			// true: the lines are ordered by number.
 			LinhasAdapter adapter = new LinhasAdapter(this, true);
 			listview.Adapter = adapter;
 			listview.TextFilterEnabled = true;
@@ -57,7 +56,7 @@ namespace Metro {
 			};
 			//fim listview
 
-			bEstacoes.Click += delegate(object b_, EventArgs e) {
+			bEstacoes.Click += delegate(object b, EventArgs e) {
 				StartActivity(typeof(Estacoes));
 			};
 		} //fim oncreate

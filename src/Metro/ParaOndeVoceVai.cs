@@ -72,12 +72,12 @@ namespace Metro
                     // here by the equal-stations rule.
                     if (VerificarOrigemDestino(origem, destino))
                     {
-                        var t = new Intent(this, typeof(Trajeto));
+                        var intent = new Intent(this, typeof(Trajeto));
 
-                        t.PutExtra("origem", origem);
-                        t.PutExtra("destino", destino);
+                        intent.PutExtra("origem", origem);
+                        intent.PutExtra("destino", destino);
 
-                        StartActivity(t);
+                        StartActivity(intent);
                     } 
                 };
         }
@@ -105,7 +105,7 @@ namespace Metro
             if (requestCode == ParaOndeVoceVai.EMBARQUE)
             {
                 // A cancelled pick keeps the previous origin and its labels untouched.
-                if ((int)resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     // The same extra is read three times; if it were absent, the code would be 0
                     // and DetalharPonto would be asked for station 0.
@@ -128,7 +128,7 @@ namespace Metro
             }
             else if (requestCode == ParaOndeVoceVai.DESEMBARQUE)
             {
-                if ((int)resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     // Mirrors the boarding branch for the drop-off side.
                     destino = data.GetIntExtra("pontoId", 0).ToString();
